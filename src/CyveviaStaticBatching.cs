@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CyveviaStaticBatching : MonoBehaviour
+{
+    private void BatchaJa()
+    {
+        // Combines the renderers under this object into static batches, so those objects must not
+        // move afterwards.
+        StaticBatchingUtility.Combine(gameObject);
+    }
+}
