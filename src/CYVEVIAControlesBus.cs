@@ -8,6 +8,306 @@ using System;
 
 public partial class CYVEVIAControlesBus : MonoBehaviour
 {
+    // Tipo de controle e scripts do veículo
+    public tipoControleCarro scriptCarroTipo;
+    public EVP.VehicleController scriptDirigivel;
+    public EVP.VehicleAudioCyvevia scriptAudio;
+    public EVP.VehicleStandardInputCyvevia scriptInput;
+    public VPVehicleController scriptDirigivelVP;
+    public VPAudio scriptAudioVP;
+    public VPStandardInputCyvevia scriptInputVP;
+    public VehiclePhysics.VehicleBase vpBase;
+    public CyveviaMobileControls scriptMobileControls;
+    public CYVEVIACtrlPortasPeds scritptPortas;
+    public TrocaItinerario scriptLetreiro;
+    public VozesPassageiros scriptVoz;
+    public cobradorFala scriptCobrador;
+    private bool temScriptVoz;
+
+    // Configurações do ônibus
+    public bool ehMod;
+    public bool ehCambioManual;
+    public bool temArCondicionado;
+    public bool temCobrador;
+    public Transform posCobrador;
+    public bool ConfigurarRodasRuntime;
+    public bool temAnjoDaGuarda;
+
+    // Estado do ônibus
+    public bool onibusLigado;
+    public bool motorLigado;
+    /// <summary>Marcha do câmbio: 0 neutro, 1 drive, 2 ré.</summary>
+    public int NDR;
+    public bool freioDeMaoAtivado;
+    public float speedkmh;
+    public bool tahParado;
+    public float temperaturaInterna;
+    public float temperaturaInternaNatural;
+
+    // Distância e catraca
+    public float distPercorrida;
+    public float distPercorridaTotal;
+    public int qtdeCatracadosSessao;
+    public int qtdeCatracadosEsteBusTotal;
+    public int qtdeCatracadosGeral;
+    private string strNomeDoBusAtual;
+
+    // Física
+    public Rigidbody corpoRigido;
+    public ConfigurableJoint jointArticulado1;
+    public float massaPadraoDoBusao;
+
+    // Rodas
+    public WheelCollider wcL1, wcL2, wcL3, wcL4;
+    public WheelCollider wcR1, wcR2, wcR3, wcR4;
+    private float wcl1y, wcl2y, wcl3y, wcl4y;
+    private float wcr1y, wcr2y, wcr3y, wcr4y;
+    public Transform parentRodaE1, parentRodaE2, parentRodaE3;
+    public Transform parentRodaD1, parentRodaD2, parentRodaD3;
+
+    // Câmeras e espelhos
+    public Transform posicaoCamF1;
+    public GameObject camEspEsq;
+    public GameObject camEspDir;
+    public GameObject camEspMeio;
+    public bool usarEspelhoEsq;
+    public bool usarEspelhoDir;
+    public bool usarEspelhoMeio;
+    private Camera cameraAtual;
+    private GameObject refProbe;
+
+    // Efeitos
+    public ParticleSystem fumacaEscapamento;
+
+    // Sons
+    public AudioSource ASsomLigandoEletrica;
+    public AudioSource ASsomDesligandoEletrica;
+    public AudioSource ASsomLigandoMotor;
+    public AudioSource ASsomDesligandoMotor;
+    public AudioSource ASsomValidador;
+    public AudioSource ASsomCatraca;
+    public AudioSource ASsomCampainha;
+    public AudioSource ASsomFreioPisada;
+    public AudioClip somLigandoEletrica, somDesligandoEletrica, somLigandoMotor, somDesligandoMotor, somValidador, somCatraca, somCampainha, somFreioPisada;
+    public bool usarMultiSomFreoPisada;
+    public AudioClip[] multiSomFreioPisada;
+    public int qtdeMultiSomFreioPisada;
+
+    // Catraca animada (ATU1)
+    public bool animarCatracaATU1;
+    public float tempoResetCatracaATU1 = 0.5f;
+    public bool podeAnimarCatracaATU1;
+    public bool jaResetouCatracaATU1;
+
+    // Campainha e cobrador
+    public bool jaTocouCampainha;
+    public bool cobradorJaAvisouQueDesceuTodoMundo;
+
+    // Cores
+    public Color corBranco = Color.white;
+    public Color corMeio = new Color(0.5f, 0.5f, 0.5f);
+
+    // Texturas acesas
+    public Texture imgPainelAceso;
+    public Texture imgFundoPainelAceso;
+    public Texture imgInteriorAceso;
+    public Texture imgPonteirosAcesos;
+    public Texture texLanternasExtAcesas;
+    public Texture texLampadasAcesa;
+    public Texture texBotoesCambio;
+
+    // Luzes
+    public Light[] luzesDoBusao;
+    public bool farolAltoAceso;
+    public bool farolBaixoAceso;
+    public bool luzInterna1Ativada;
+    public bool luzInterna2Ativada;
+    public bool luzInterna3Ativada;
+    public GameObject objLuzEletricaLigada;
+    public GameObject objLuzEletricaLigadaT1;
+    public GameObject objLuzInternaUnicaMobile;
+    public GameObject objLuzInternaUnicaMobileF1;
+    public GameObject objLuzInternaUnicaMobileT1;
+    public GameObject objluzInterna1, objluzInterna1F1, objluzInterna1T1;
+    public GameObject objluzInterna2, objluzInterna2F1, objluzInterna2T1;
+    public GameObject objluzInterna3, objluzInterna3F1, objluzInterna3T1;
+
+    // Setas e pisca-alerta
+    public bool setaEsquerdaAtivada;
+    public bool setaDireitaAtivada;
+    public bool piscaAlertaAtivado;
+    public bool acabouDeDesativarAsSetas;
+    public float intervaloDasSetas = 1f;
+    private float setaFoiProLado;
+    private float contadorResetSetas;
+    public GameObject objluzSetaEsquerda, objluzSetaEsquerdaF1;
+    public GameObject objluzSetaDireita, objluzSetaDireitaF1;
+
+    // Limpadores
+    public bool limpadoresAtivados;
+    public bool animarLimpadoresNovoAWIP;
+    public Behaviour[] limpadoresAWIP;
+    public int qtdeLimpadoresAnimados;
+
+    // Janelas, tampões e parasol
+    public bool janelasAWBKabertas;
+    public bool janelasAWFRabertas;
+    public bool janelasAWDabertas;
+    public bool tampaoAEM1aberto;
+    public bool parasolAtivadoASU;
+
+    // Painel - volante e ponteiros
+    public GameObject pecaVolante, pecaVolanteF1;
+    public GameObject pntVelocidade, pntVelocidadeF1;
+    public GameObject pntRPM, pntRPMF1;
+    public GameObject pntNaoAnimados, pntNaoAnimadosF1;
+    public GameObject pntVelocidadeMax, pntVelocidadeMeio;
+    public GameObject pntRPMMax, pntRPMMeio;
+    private Transform transformVolante, transformVolanteF1;
+    private Transform transformPntVelocidade, transformPntVelocidadeF1;
+    private Transform transformPntRPM, transformPntRPMF1;
+    private Quaternion rotLocalPntVelocidadeStart, rotLocalPntVelocidadeMaximo, rotLocalPntVelocidadeMid;
+    private Quaternion rotLocalPntRPMStart, rotLocalPntRPMMaximo, rotLocalPntRPMMid;
+
+    // Painel - ponteiros novos (PNSPD / PNRPM / PPSD / PPRPM)
+    public Transform PNSPDtransformPonteiroVelocidade;
+    public Transform PNRPMtransformPonteiroRPM;
+    private bool usarPNSPD;
+    private bool usarPNRPM;
+    private Vector3 PNSPDstartEulerAngles;
+    private Vector3 PNRPMstartEulerAngles;
+    public bool animarVelocidadeNovoPPSD;
+    public MeshRenderer[] ponteirosVelocidadePPSD;
+    public bool animarRPMNovoPPRPM;
+    public MeshRenderer[] ponteirosRPMPPRPM;
+
+    // Câmbio automático (botões)
+    public Renderer cambioAAUDXON, cambioAAUDXOFF;
+    public Renderer cambioAAUNXON, cambioAAUNXOFF;
+    public Renderer cambioAAURXON, cambioAAURXOFF;
+
+    // Objetos iluminados - principal
+    public GameObject texLanternasAcesas;
+    public GameObject texObjetosAcesosBusaoLigado;
+    public GameObject texObjLuzFarolAlto;
+    public GameObject texObjLuzFarolBaixo;
+    public GameObject texObjSetasE;
+    public GameObject texObjSetasD;
+    public GameObject texObjSetasRe;
+    public GameObject texObjSetasFreio;
+    public GameObject texObjSetasFreio2;
+    public GameObject texObjLuzInterna1;
+    public GameObject texObjLuzInterna2;
+    public GameObject texObjLuzInterna3;
+    public GameObject texObjParadaSolicitada;
+
+    // Objetos iluminados - T1
+    public GameObject texLanternasAcesasT1;
+    public GameObject texObjetosAcesosBusaoLigadoT1;
+    public GameObject texObjLuzFarolAltoT1;
+    public GameObject texObjLuzFarolBaixoT1;
+    public GameObject texObjSetasET1;
+    public GameObject texObjSetasDT1;
+    public GameObject texObjSetasReT1;
+    public GameObject texObjSetasFreioT1;
+    public GameObject texObjSetasFreio2T1;
+    public GameObject texObjLuzInterna1T1;
+    public GameObject texObjLuzInterna2T1;
+    public GameObject texObjLuzInterna3T1;
+    public GameObject texObjParadaSolicitadaT1;
+
+    // Objetos iluminados - F1
+    public GameObject texLanternasAcesasF1;
+    public GameObject texObjetosAcesosBusaoLigadoF1;
+    public GameObject texObjLuzFarolAltoF1;
+    public GameObject texObjLuzFarolBaixoF1;
+    public GameObject texObjSetasEF1;
+    public GameObject texObjSetasDF1;
+    public GameObject texObjSetasReF1;
+    public GameObject texObjSetasFreioF1;
+    public GameObject texObjSetasFreio2F1;
+    public GameObject texObjLuzInterna1F1;
+    public GameObject texObjLuzInterna2F1;
+    public GameObject texObjLuzInterna3F1;
+    public GameObject texObjParadaSolicitadaF1;
+
+    // Painel - objetos iluminados
+    public GameObject texPainelAceso, texPainelAcesoF1;
+    public GameObject texPaiSetas, texPaiSetasF1;
+    public GameObject texPaiSetasD, texPaiSetasDF1;
+    public GameObject texPaiSetasE, texPaiSetasEF1;
+    public GameObject texPaiBateria, texPaiBateriaF1;
+    public GameObject texPaiFreioMaoLuz, texPaiFreioMaoLuzF1;
+    public GameObject texPaiFarolBaixo, texPaiFarolBaixoF1;
+    public GameObject texPaiFarolAlto, texPaiFarolAltoF1;
+    public GameObject texPaiParadaSolicitada, texPaiParadaSolicitadaF1;
+    public GameObject texPaiFreio;
+
+    // Materiais (instâncias por objeto) - principal
+    private Material MAtexLanternasAcesas;
+    private Material MAtexObjetosAcesosBusaoLigado;
+    private Material MAtexObjLuzFarolAlto;
+    private Material MAtexObjLuzFarolBaixo;
+    private Material MAtexObjSetasE;
+    private Material MAtexObjSetasD;
+    private Material MAtexObjSetasRe;
+    private Material MAtexObjSetasFreio;
+    private Material MAtexObjSetasFreio2;
+    private Material MAtexObjLuzInterna1;
+    private Material MAtexObjLuzInterna2;
+    private Material MAtexObjLuzInterna3;
+    private Material MAtexObjParadaSolicitada;
+
+    // Materiais - T1
+    private Material MAtexLanternasAcesasT1;
+    private Material MAtexObjetosAcesosBusaoLigadoT1;
+    private Material MAtexObjLuzFarolAltoT1;
+    private Material MAtexObjLuzFarolBaixoT1;
+    private Material MAtexObjSetasET1;
+    private Material MAtexObjSetasDT1;
+    private Material MAtexObjSetasReT1;
+    private Material MAtexObjSetasFreioT1;
+    private Material MAtexObjSetasFreio2T1;
+    private Material MAtexObjLuzInterna1T1;
+    private Material MAtexObjLuzInterna2T1;
+    private Material MAtexObjLuzInterna3T1;
+    private Material MAtexObjParadaSolicitadaT1;
+
+    // Materiais - F1
+    private Material MAtexLanternasAcesasF1;
+    private Material MAtexObjetosAcesosBusaoLigadoF1;
+    private Material MAtexObjLuzFarolAltoF1;
+    private Material MAtexObjLuzFarolBaixoF1;
+    private Material MAtexObjSetasEF1;
+    private Material MAtexObjSetasDF1;
+    private Material MAtexObjSetasReF1;
+    private Material MAtexObjSetasFreioF1;
+    private Material MAtexObjSetasFreio2F1;
+    private Material MAtexObjLuzInterna1F1;
+    private Material MAtexObjLuzInterna2F1;
+    private Material MAtexObjLuzInterna3F1;
+    private Material MAtexObjParadaSolicitadaF1;
+
+    // Materiais - painel e ponteiros
+    private Material MApntVelocidade, MApntVelocidadeF1;
+    private Material MApntRPM, MApntRPMF1;
+    private Material MApntNaoAnimados, MApntNaoAnimadosF1;
+    private Material MAtexPainelAceso, MAtexPainelAcesoF1;
+    private Material MAtexPaiSetas, MAtexPaiSetasF1;
+    private Material MAtexPaiSetasD, MAtexPaiSetasDF1;
+    private Material MAtexPaiSetasE, MAtexPaiSetasEF1;
+    private Material MAtexPaiBateria, MAtexPaiBateriaF1;
+    private Material MAtexPaiFreioMaoLuz, MAtexPaiFreioMaoLuzF1;
+    private Material MAtexPaiFarolBaixo, MAtexPaiFarolBaixoF1;
+    private Material MAtexPaiFarolAlto, MAtexPaiFarolAltoF1;
+    private Material MAtexPaiParadaSolicitada, MAtexPaiParadaSolicitadaF1;
+    private Material MAtexPaiFreio;
+
+    // Materiais - câmbio automático
+    private Material MAtexcambioAAUDXON, MAtexcambioAAUDXOFF;
+    private Material MAtexcambioAAUNXON, MAtexcambioAAUNXOFF;
+    private Material MAtexcambioAAURXON, MAtexcambioAAURXOFF;
+
 
     void Start()
     {
@@ -489,4 +789,60 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
         }
 
     }
+
+    // Métodos ainda a implementar
+
+    /// <summary>Liga ou desliga o brilho de um material: aceso usa tex como emissão tingida por cor, apagado remove a emissão.</summary>
+    void ProcessaMaterialIluminado(Material mat, bool aceso, Color cor, Texture tex) { }
+
+    /// <summary>Toca o som da fonte indicada, se ela existir.</summary>
+    void TocaSom(AudioSource som) { }
+
+    /// <summary>Cria e configura as fontes ASsom... a partir dos clipes som... deste ônibus.</summary>
+    void CriaOsAudioSources() { }
+
+    /// <summary>Guarda a posição e rotação atuais do ônibus como a última posição conhecida.</summary>
+    public void AcertaUltimaPosicao() { }
+
+    /// <summary>Liga ou desliga isKinematic em todos os corpos rígidos do ônibus.</summary>
+    public void SetRigidBodiesAsKinematic(bool ehKinematic) { }
+
+    /// <summary>Carrega do PlayerPrefs as posições salvas do banco do motorista.</summary>
+    void LoadBancoPosicoes() { }
+
+    /// <summary>Atualiza a seta animada do painel conforme as setas e o pisca-alerta ativos.</summary>
+    void AtualizaSetaAnimada() { }
+
+    /// <summary>Gira a chave de ignição para a posição que corresponde a onibusLigado e motorLigado.</summary>
+    void AtualizaChaveIgnicao() { }
+
+    /// <summary>Posiciona a alavanca do câmbio manual conforme a marcha atual.</summary>
+    void AtualizaCambioManual() { }
+
+    /// <summary>Acende os botões ON/OFF do câmbio automático conforme NDR.</summary>
+    void AtualizaCambioAutomatico() { }
+
+    /// <summary>Alterna e anima as janelas traseiras (AWBK).</summary>
+    public void ClicouAbrirJanelasAWBK() { }
+
+    /// <summary>Alterna e anima as janelas dianteiras (AWFR).</summary>
+    public void ClicouAbrirJanelasAWFR() { }
+
+    /// <summary>Alterna e anima a janela do motorista (AWD).</summary>
+    public void ClicouAbrirJanelasAWD() { }
+
+    /// <summary>Alterna e anima os tampões do teto (AEM1).</summary>
+    public void ClicouAbrirTampoesAEM1() { }
+
+    /// <summary>Alterna e anima o parasol do motorista (ASU).</summary>
+    public void ClicouAbrirParasolASU() { }
+
+    /// <summary>Desliga o ar-condicionado imediatamente, sem esperar pelo ciclo normal.</summary>
+    void DesligaArCondicionadoAgora() { }
+
+    /// <summary>Para a animação da catraca ATU1 e a volta à posição inicial (chamado por Invoke).</summary>
+    void ParaCatracaATU1() { }
+
+    /// <summary>Faz o cobrador avisar quando todos desceram e cancela o InvokeRepeating (chamado por InvokeRepeating).</summary>
+    void CobradorAvisaQueDesceuTodoMundo() { }
 }

@@ -16,7 +16,7 @@ public class PedsCYVEVIAWayPoint : MonoBehaviour
     /// <summary>
     /// Referencia de script do ai ped de passeio.
     /// </summary>
-    private PedsCYVEVIASegueWayPoint scriptDoAI;
+    private PedsCYVEVIASegueWayPointSoPedestre scriptDoAI;
     /// <summary>
     /// Caminho alternativo.
     /// </summary>
@@ -125,7 +125,7 @@ public class PedsCYVEVIAWayPoint : MonoBehaviour
             #region CYVEVIA PEDS
             if (pedQueEntrou.CompareTag("CYVEVIAPeds"))
             {
-                scriptDoAI = pedQueEntrou.GetComponent<PedsCYVEVIASegueWayPoint>();
+                scriptDoAI = pedQueEntrou.GetComponent<PedsCYVEVIASegueWayPointSoPedestre>();
 
                 if (nextWayPoint)
                 {

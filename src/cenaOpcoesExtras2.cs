@@ -54,8 +54,6 @@ public class cenaOpcoesExtras2 : MonoBehaviour {
 		// Defaults to 1 when no value has been saved yet; Unity clamps it to the slider's range.
 		sliderMultiplicadorFreio.value = PlayerPrefs.GetFloat("multiplicadorFreioVolante",1f);
 		tgUsarFreioSimplesBT5.isOn = (PlayerPrefs.GetInt("tgUsarFreioSimplesBT5",0) == 1);
-		// Camera 2 is always shown off on load, whatever was saved, so leaving the screen writes 0
-		// unless the player ticks it again.
-		tgUsarCamera2.isOn = false;
+		tgUsarCamera2.isOn = (PlayerPrefs.GetInt("usarCamera2",0) == 1);
 	}
 }

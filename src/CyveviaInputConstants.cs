@@ -1,0 +1,7 @@
+/// <summary>
+/// Nomes dos botões do Input Manager usados pelo código.
+/// </summary>
+public static class CyveviaInputConstants
+{
+    public const string strScreenshot = "Screenshot";
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Voz do cobrador.
+/// </summary>
+public class cobradorFala : MonoBehaviour
+{
+}
