@@ -30,6 +30,7 @@ public static partial class Cenas
     public static void ConstroiMapa()
     {
         var camera = MontaCamera();
+        MontaCanvas();
         MontaMundo(camera);
         MontaOnibus();
         MontaTrafego();
@@ -63,6 +64,16 @@ public static partial class Cenas
         controle.lampadaSol = sol;
         controle.lampadaLua = lua;
         return camera;
+    }
+
+    /// <summary>The PC canvas: the console flag and the on-screen controls (pause, engine buttons);
+    /// the texts go under it.</summary>
+    public static GameObject MontaCanvas()
+    {
+        var canvas = new GameObject("CanvasPC");
+        canvas.AddComponent<CyveviaCanvasPC>();
+        canvas.AddComponent<CyveviaMobileControls>();
+        return canvas;
     }
 
     /// <summary>Scene 1: the extra options screen, its four toggles and the brake slider.</summary>
