@@ -308,9 +308,23 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
     private Material MAtexcambioAAUNXON, MAtexcambioAAUNXOFF;
     private Material MAtexcambioAAURXON, MAtexcambioAAURXOFF;
 
+    // Peças que giram no eixo X local: alavancas, chave, janelas, tampões, parasol e catraca
+    public Transform alavancaSeta, chaveIgnicao, alavancaCambio;
+    public Transform pecaAWBK, pecaAWFR, pecaAWD, pecaAEM1, pecaASU, pecaCatracaATU1;
+    public float anguloPecas = 45f;
+    private Vector3 ultimaPosicao;
+
 
     void Start()
     {
+        ehCambioManual = MEPCONTROL.usarBusManual;
+        // Entrega-se à origem flutuante da câmera e aos textos de FPS
+        try { Camera.main.GetComponent<FloatingOrigin>().scriptJogador = this; } catch { }
+        foreach (FPSDisplay f in FindObjectsOfType<FPSDisplay>())
+        {
+            f.ctrlBus = this;
+            f.jaAchouCtrlBus = true;
+        }
 
         // The physics backend decides which set of controller, audio and input components gets
         // looked up. The other set keeps whatever value it already had.
@@ -335,9 +349,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
                 if (ehCambioManual)
                 {
                     scriptDirigivelVP.gearbox.type = VehiclePhysics.Gearbox.Type.Manual;
-                    bool ehEmb = false;
-                    // ehEmb is a local set to false just above, so this condition never selects
-                    // DiskFriction.
+                    bool ehEmb = MEPCONTROL.usarEmbreagem;
                     if (ehEmb)
                         scriptDirigivelVP.clutch.type = VehiclePhysics.Engine.ClutchType.DiskFriction;
                     else
@@ -790,59 +802,295 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
 
     }
 
-    // Métodos ainda a implementar
-
-    /// <summary>Liga ou desliga o brilho de um material: aceso usa tex como emissão tingida por cor, apagado remove a emissão.</summary>
-    void ProcessaMaterialIluminado(Material mat, bool aceso, Color cor, Texture tex) { }
+    /// <summary>Aceso: tex vira emissão tingida por cor; apagado: sem emissão. Sem material, nada.</summary>
+    void ProcessaMaterialIluminado(Material mat, bool aceso, Color cor, Texture tex)
+    {
+        if (mat == null) return;
+        if (aceso)
+        {
+            mat.EnableKeyword("_EMISSION");
+            mat.SetTexture("_EmissionMap", tex);
+            mat.SetColor("_EmissionColor", cor);
+        }
+        else
+        {
+            mat.DisableKeyword("_EMISSION");
+            mat.SetColor("_EmissionColor", Color.black);
+        }
+    }
 
     /// <summary>Toca o som da fonte indicada, se ela existir.</summary>
-    void TocaSom(AudioSource som) { }
+    void TocaSom(AudioSource som)
+    {
+        if (som != null) som.Play();
+    }
 
-    /// <summary>Cria e configura as fontes ASsom... a partir dos clipes som... deste ônibus.</summary>
-    void CriaOsAudioSources() { }
+    /// <summary>Uma fonte de som no ônibus para cada clipe som...</summary>
+    void CriaOsAudioSources()
+    {
+        ASsomLigandoEletrica = CriaFonte(somLigandoEletrica);
+        ASsomDesligandoEletrica = CriaFonte(somDesligandoEletrica);
+        ASsomLigandoMotor = CriaFonte(somLigandoMotor);
+        ASsomDesligandoMotor = CriaFonte(somDesligandoMotor);
+        ASsomValidador = CriaFonte(somValidador);
+        ASsomCatraca = CriaFonte(somCatraca);
+        ASsomCampainha = CriaFonte(somCampainha);
+        ASsomFreioPisada = CriaFonte(somFreioPisada);
+    }
 
-    /// <summary>Guarda a posição e rotação atuais do ônibus como a última posição conhecida.</summary>
-    public void AcertaUltimaPosicao() { }
+    AudioSource CriaFonte(AudioClip clip)
+    {
+        AudioSource fonte = gameObject.AddComponent<AudioSource>();
+        fonte.clip = clip;
+        fonte.playOnAwake = false;
+        fonte.spatialBlend = 1;
+        return fonte;
+    }
+
+    /// <summary>Guarda a posição atual do ônibus como a última, de onde a distância é medida.</summary>
+    public void AcertaUltimaPosicao()
+    {
+        ultimaPosicao = transform.position;
+    }
 
     /// <summary>Liga ou desliga isKinematic em todos os corpos rígidos do ônibus.</summary>
-    public void SetRigidBodiesAsKinematic(bool ehKinematic) { }
+    public void SetRigidBodiesAsKinematic(bool ehKinematic)
+    {
+        foreach (Rigidbody rb in GetComponentsInChildren<Rigidbody>())
+        {
+            rb.isKinematic = ehKinematic;
+        }
+    }
 
-    /// <summary>Carrega do PlayerPrefs as posições salvas do banco do motorista.</summary>
-    void LoadBancoPosicoes() { }
+    /// <summary>Põe a câmera do motorista (posicaoCamF1) na posição do banco salva para este ônibus; sem nada salvo, fica onde está.</summary>
+    void LoadBancoPosicoes()
+    {
+        try
+        {
+            Vector3 p = posicaoCamF1.localPosition;
+            posicaoCamF1.localPosition = new Vector3(PlayerPrefs.GetFloat(gameObject.name + "_bancoX", p.x),
+                PlayerPrefs.GetFloat(gameObject.name + "_bancoY", p.y), PlayerPrefs.GetFloat(gameObject.name + "_bancoZ", p.z));
+        }
+        catch { }
+    }
 
-    /// <summary>Atualiza a seta animada do painel conforme as setas e o pisca-alerta ativos.</summary>
-    void AtualizaSetaAnimada() { }
+    /// <summary>
+    /// Velocidade e distância a cada passo da física. A distância só conta se o ônibus andava no
+    /// passo anterior: a origem flutuante só move o mundo com ele parado, e aí nada se soma.
+    /// </summary>
+    void FixedUpdate()
+    {
+        try { speedkmh = corpoRigido.velocity.magnitude * 3.6f; } catch { }
+        if (!tahParado)
+        {
+            float d = Vector3.Distance(transform.position, ultimaPosicao);
+            distPercorrida += d;
+            distPercorridaTotal += d;
+        }
+        AcertaUltimaPosicao();
+        tahParado = speedkmh < 0.5f;
+    }
 
-    /// <summary>Gira a chave de ignição para a posição que corresponde a onibusLigado e motorLigado.</summary>
-    void AtualizaChaveIgnicao() { }
+    void Update()
+    {
+        // M liga e desliga; DesligaTodasAsLuzes só zera as flags, as lâmpadas internas seguem aqui
+        if (Input.GetKeyDown(KeyCode.M))
+        {
+            onibusLigado = !onibusLigado;
+            motorLigado = onibusLigado;
+            LigaDesligaOnibus();
+            for (int i = 1; i <= 3; i++) LigaDesligaLuzInterna(i);
+            AtualizaLuzFreioDeMao();
+        }
+        if (Input.GetKeyDown(KeyCode.N)) TrocaMarcha(0);
+        if (Input.GetKeyDown(KeyCode.R)) TrocaMarcha(2);
+        if (Input.GetKeyDown(KeyCode.Period))
+        {
+            freioDeMaoAtivado = !freioDeMaoAtivado;
+            AtualizaLuzFreioDeMao();
+        }
+        if (Input.GetKeyDown(KeyCode.DownArrow) && !tahParado) TocaFreioPisada();
+        if (podeAnimarCatracaATU1 && pecaCatracaATU1) pecaCatracaATU1.Rotate(120f * Time.deltaTime / tempoResetCatracaATU1, 0, 0);
+        PiscaSetas();
+    }
 
-    /// <summary>Posiciona a alavanca do câmbio manual conforme a marcha atual.</summary>
-    void AtualizaCambioManual() { }
+    /// <summary>N e R: engata a marcha pedida, ou volta ao drive se ela já estava engatada.</summary>
+    void TrocaMarcha(int marcha)
+    {
+        NDR = (NDR == marcha) ? 1 : marcha;
+        AtualizaCambioManual();
+        AtualizaCambioAutomatico();
+    }
 
-    /// <summary>Acende os botões ON/OFF do câmbio automático conforme NDR.</summary>
-    void AtualizaCambioAutomatico() { }
+    void AtualizaLuzFreioDeMao()
+    {
+        ProcessaMaterialIluminado(MAtexPaiFreioMaoLuz, freioDeMaoAtivado && onibusLigado, corBranco, imgPainelAceso);
+        ProcessaMaterialIluminado(MAtexPaiFreioMaoLuzF1, freioDeMaoAtivado && onibusLigado, corBranco, imgPainelAceso);
+    }
 
-    /// <summary>Alterna e anima as janelas traseiras (AWBK).</summary>
-    public void ClicouAbrirJanelasAWBK() { }
+    /// <summary>Com uma seta ou o pisca-alerta ligado, lâmpadas, luzes e painel do lado piscam a cada intervaloDasSetas.</summary>
+    void PiscaSetas()
+    {
+        bool esq = setaEsquerdaAtivada || piscaAlertaAtivado;
+        bool dir = setaDireitaAtivada || piscaAlertaAtivado;
+        if (acabouDeDesativarAsSetas)
+        {
+            acabouDeDesativarAsSetas = false;
+            if (!esq && !dir) DesligaTodasAsSetas();
+        }
+        if (!esq && !dir) return;
+        bool acesa = (int)(contadorResetSetas / intervaloDasSetas) % 2 == 0;
+        contadorResetSetas += Time.deltaTime;
+        AcendeSeta(esq && acesa, MAtexObjSetasE, MAtexObjSetasET1, MAtexObjSetasEF1, MAtexPaiSetasE, MAtexPaiSetasEF1, objluzSetaEsquerda, objluzSetaEsquerdaF1);
+        AcendeSeta(dir && acesa, MAtexObjSetasD, MAtexObjSetasDT1, MAtexObjSetasDF1, MAtexPaiSetasD, MAtexPaiSetasDF1, objluzSetaDireita, objluzSetaDireitaF1);
+        ProcessaMaterialIluminado(MAtexPaiSetas, acesa, corBranco, imgPainelAceso);
+        ProcessaMaterialIluminado(MAtexPaiSetasF1, acesa, corBranco, imgPainelAceso);
+    }
 
-    /// <summary>Alterna e anima as janelas dianteiras (AWFR).</summary>
-    public void ClicouAbrirJanelasAWFR() { }
+    void AcendeSeta(bool acesa, Material m1, Material m2, Material m3, Material pai1, Material pai2, GameObject luz1, GameObject luz2)
+    {
+        ProcessaMaterialIluminado(m1, acesa, corBranco, texLanternasExtAcesas);
+        ProcessaMaterialIluminado(m2, acesa, corBranco, texLanternasExtAcesas);
+        ProcessaMaterialIluminado(m3, acesa, corBranco, texLanternasExtAcesas);
+        ProcessaMaterialIluminado(pai1, acesa, corBranco, imgPainelAceso);
+        ProcessaMaterialIluminado(pai2, acesa, corBranco, imgPainelAceso);
+        if (luz1) luz1.SetActive(acesa);
+        if (luz2) luz2.SetActive(acesa);
+    }
 
-    /// <summary>Alterna e anima a janela do motorista (AWD).</summary>
-    public void ClicouAbrirJanelasAWD() { }
+    /// <summary>Liga ou desliga a seta esquerda; a direita se apaga.</summary>
+    public void ClicouSetaEsquerda()
+    {
+        if (!onibusLigado) return;
+        setaEsquerdaAtivada = !setaEsquerdaAtivada;
+        LigaDesligaSetaEsquerda();
+        AtualizaSetaAnimada();
+    }
 
-    /// <summary>Alterna e anima os tampões do teto (AEM1).</summary>
-    public void ClicouAbrirTampoesAEM1() { }
+    /// <summary>Liga ou desliga a seta direita; a esquerda se apaga.</summary>
+    public void ClicouSetaDireita()
+    {
+        if (!onibusLigado) return;
+        setaDireitaAtivada = !setaDireitaAtivada;
+        LigaDesligaSetaDireita();
+        AtualizaSetaAnimada();
+    }
 
-    /// <summary>Alterna e anima o parasol do motorista (ASU).</summary>
-    public void ClicouAbrirParasolASU() { }
+    /// <summary>Liga ou desliga o pisca-alerta; desligá-lo apaga todas as setas.</summary>
+    public void ClicouPiscaAlerta()
+    {
+        piscaAlertaAtivado = !piscaAlertaAtivado;
+        if (!piscaAlertaAtivado) DesligaTodasAsSetas();
+    }
 
-    /// <summary>Desliga o ar-condicionado imediatamente, sem esperar pelo ciclo normal.</summary>
-    void DesligaArCondicionadoAgora() { }
+    /// <summary>Acende ou apaga a luz interna 1, 2 ou 3.</summary>
+    public void ClicouLuzInterna(int numeroDaLuz)
+    {
+        if (!onibusLigado) return;
+        if (numeroDaLuz == 1) luzInterna1Ativada = !luzInterna1Ativada;
+        if (numeroDaLuz == 2) luzInterna2Ativada = !luzInterna2Ativada;
+        if (numeroDaLuz == 3) luzInterna3Ativada = !luzInterna3Ativada;
+        LigaDesligaLuzInterna(numeroDaLuz);
+    }
+
+    /// <summary>Gira a peça no eixo X local; sem peça, nada.</summary>
+    static void Gira(Transform peca, float angulo)
+    {
+        if (peca) peca.localEulerAngles = new Vector3(angulo, 0, 0);
+    }
+
+    static void Mostra(Renderer r, bool mostrar)
+    {
+        if (r) r.enabled = mostrar;
+    }
+
+    /// <summary>Alavanca das setas: para cima com a esquerda, para baixo com a direita, no meio sem elas.</summary>
+    void AtualizaSetaAnimada()
+    {
+        setaFoiProLado = setaEsquerdaAtivada ? 1 : (setaDireitaAtivada ? -1 : 0);
+        Gira(alavancaSeta, setaFoiProLado * anguloPecas);
+    }
+
+    /// <summary>A chave gira um passo com a elétrica e outro com o motor.</summary>
+    void AtualizaChaveIgnicao()
+    {
+        Gira(chaveIgnicao, ((onibusLigado ? 1 : 0) + (motorLigado ? 1 : 0)) * anguloPecas);
+    }
+
+    /// <summary>Alavanca do câmbio manual: à frente no drive, atrás na ré, no meio em neutro.</summary>
+    void AtualizaCambioManual()
+    {
+        if (ehCambioManual) Gira(alavancaCambio, (NDR == 1 ? 1 : (NDR == 2 ? -1 : 0)) * anguloPecas);
+    }
+
+    /// <summary>Nos botões do câmbio automático só a marcha engatada mostra o ON.</summary>
+    void AtualizaCambioAutomatico()
+    {
+        if (ehCambioManual) return;
+        Mostra(cambioAAUDXON, NDR == 1);
+        Mostra(cambioAAUDXOFF, NDR != 1);
+        Mostra(cambioAAUNXON, NDR == 0);
+        Mostra(cambioAAUNXOFF, NDR != 0);
+        Mostra(cambioAAURXON, NDR == 2);
+        Mostra(cambioAAURXOFF, NDR != 2);
+    }
+
+    /// <summary>Abre ou fecha as janelas traseiras (AWBK).</summary>
+    public void ClicouAbrirJanelasAWBK() { janelasAWBKabertas = !janelasAWBKabertas; Gira(pecaAWBK, janelasAWBKabertas ? anguloPecas : 0); }
+
+    /// <summary>Abre ou fecha as janelas dianteiras (AWFR).</summary>
+    public void ClicouAbrirJanelasAWFR() { janelasAWFRabertas = !janelasAWFRabertas; Gira(pecaAWFR, janelasAWFRabertas ? anguloPecas : 0); }
+
+    /// <summary>Abre ou fecha a janela do motorista (AWD).</summary>
+    public void ClicouAbrirJanelasAWD() { janelasAWDabertas = !janelasAWDabertas; Gira(pecaAWD, janelasAWDabertas ? anguloPecas : 0); }
+
+    /// <summary>Abre ou fecha os tampões do teto (AEM1).</summary>
+    public void ClicouAbrirTampoesAEM1() { tampaoAEM1aberto = !tampaoAEM1aberto; Gira(pecaAEM1, tampaoAEM1aberto ? anguloPecas : 0); }
+
+    /// <summary>Baixa ou levanta o parasol do motorista (ASU).</summary>
+    public void ClicouAbrirParasolASU() { parasolAtivadoASU = !parasolAtivadoASU; Gira(pecaASU, parasolAtivadoASU ? anguloPecas : 0); }
+
+    /// <summary>Sem ar-condicionado, a cabine volta já à temperatura natural.</summary>
+    void DesligaArCondicionadoAgora()
+    {
+        if (temArCondicionado) temperaturaInterna = temperaturaInternaNatural;
+    }
 
     /// <summary>Para a animação da catraca ATU1 e a volta à posição inicial (chamado por Invoke).</summary>
-    void ParaCatracaATU1() { }
+    void ParaCatracaATU1()
+    {
+        podeAnimarCatracaATU1 = false;
+        jaResetouCatracaATU1 = true;
+        Gira(pecaCatracaATU1, 0);
+    }
 
-    /// <summary>Faz o cobrador avisar quando todos desceram e cancela o InvokeRepeating (chamado por InvokeRepeating).</summary>
-    void CobradorAvisaQueDesceuTodoMundo() { }
+    /// <summary>Com uma porta de saída aberta, o cobrador (se houver) avisa, a repetição para e a campainha pode tocar de novo.</summary>
+    void CobradorAvisaQueDesceuTodoMundo()
+    {
+        if (!scritptPortas.TemPortaDeSaidaAberta()) return;
+        try { scriptCobrador.AvisaQueDesceuTodoMundo(); } catch { }
+        cobradorJaAvisouQueDesceuTodoMundo = true;
+        jaTocouCampainha = false;
+        CancelInvoke("CobradorAvisaQueDesceuTodoMundo");
+    }
+
+    /// <summary>Distância, catracados e peças animadas ficam salvos ao destruir o ônibus ou sair do jogo.</summary>
+    void Salva()
+    {
+        PlayerPrefs.SetFloat("DPT_" + strNomeDoBusAtual, distPercorridaTotal);
+        PlayerPrefs.SetInt("Catracados_" + strNomeDoBusAtual, qtdeCatracadosEsteBusTotal);
+        PlayerPrefs.SetInt("CatracadosGeral", qtdeCatracadosGeral);
+        SalvaPecasAnimadasAoSair();
+        PlayerPrefs.Save();
+    }
+
+    void OnDestroy()
+    {
+        Salva();
+    }
+
+    void OnApplicationQuit()
+    {
+        Salva();
+    }
 }

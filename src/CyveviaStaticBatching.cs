@@ -2,6 +2,11 @@ using UnityEngine;
 
 public class CyveviaStaticBatching : MonoBehaviour
 {
+    private void Start()
+    {
+        BatchaJa();
+    }
+
     private void BatchaJa()
     {
         // Combines the renderers under this object into static batches, so those objects must not

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 
 public class MEPCONTROL : MonoBehaviour
@@ -144,6 +145,12 @@ public class MEPCONTROL : MonoBehaviour
     private bool alternarHoraETemperatura;
     private int indiceSky = -1;
     private bool animarRelogiosDeRua = true;
+    private bool luzesDaRuaAcesas = true;
+
+    /// <summary>
+    /// Texto do MostraStatus.
+    /// </summary>
+    public Text textoStatus;
 
     void Start()
     {
@@ -212,6 +219,21 @@ public class MEPCONTROL : MonoBehaviour
             // Screenshot input is ignored while the console is open, so typing does not trigger
             // captures.
             if (Input.GetButtonUp(CyveviaInputConstants.strScreenshot)) CapturaScreenshot();
+
+            // Teclas do texto de ajuda (InfoDisplay)
+            if (Input.GetKeyDown(KeyCode.F12)) ClicouTrocaCeu();
+            if (Input.GetKeyDown(KeyCode.F11))
+            {
+                EhNoite = !EhNoite;
+                DiaOuNoite();
+            }
+            if (Input.GetKeyDown(KeyCode.F10)) AtivaDesativaChuva();
+            if (Input.GetKeyDown(KeyCode.Alpha0)) mostrarInfo = !mostrarInfo;
+            if (Input.GetKeyDown(KeyCode.F9))
+            {
+                luzesDaRuaAcesas = !luzesDaRuaAcesas;
+                AtualizaLuzesDaRuaEmTempoReal(luzesDaRuaAcesas);
+            }
         }
 
         if (ehCameraInterna)
@@ -411,8 +433,7 @@ public class MEPCONTROL : MonoBehaviour
                 }
                 else
                 {
-                    // Hour and minute are not zero-padded, so 9:05 displays as "9:5".
-                    comando = new Leguar.DotMatrix.TextCommand(DateTime.Now.Hour.ToString() + ":" + DateTime.Now.Minute.ToString());
+                    comando = new Leguar.DotMatrix.TextCommand(DateTime.Now.Hour.ToString() + ":" + DateTime.Now.Minute.ToString("00"));
                 }
             }
             else
@@ -542,6 +563,19 @@ public class MEPCONTROL : MonoBehaviour
 
     public void MostraStatus(string msgPraMostrar, float qtTempoPraMostrar = 10)
     {
+        try
+        {
+            textoStatus.text = msgPraMostrar;
+            textoStatus.enabled = true;
+            CancelInvoke("EscondeStatus");
+            Invoke("EscondeStatus", qtTempoPraMostrar);
+        }
+        catch { }
+    }
+
+    private void EscondeStatus()
+    {
+        textoStatus.enabled = false;
     }
 
     void OnDestroy()
@@ -755,6 +789,11 @@ public class MEPCONTROL : MonoBehaviour
 
     private void AplicaEfeitosCamera()
     {
+        // Os mesmos quatro efeitos que o PCMtoFraco desliga
+        try { GetComponent<Bloom>().enabled = TahUsandoEfeitos(); } catch { }
+        try { GetComponent<Tonemapping>().enabled = TahUsandoEfeitos(); } catch { }
+        try { GetComponent<ScreenSpaceAmbientOcclusion>().enabled = usarAO; } catch { }
+        try { GetComponent<Antialiasing>().enabled = usarAntialiasing; } catch { }
     }
 
     public static void DestroiLampadasFakes()
@@ -789,6 +828,13 @@ public class MEPCONTROL : MonoBehaviour
     /// </summary>
     public static void AtualizaLuzesDaRuaEmTempoReal(bool ehPraAtivar)
     {
+        // Liga ou desliga as luzes e os renderers das lâmpadas do tipo que o AtualizaLuzesDaRua
+        // manteve; os objetos seguem ativos para serem achados pela tag de novo
+        foreach (GameObject lampada in GameObject.FindGameObjectsWithTag(TemLuzReal() ? strNightlightsRealLights : strNightlights))
+        {
+            foreach (Light luz in lampada.GetComponentsInChildren<Light>()) luz.enabled = ehPraAtivar;
+            foreach (Renderer r in lampada.GetComponentsInChildren<Renderer>()) r.enabled = ehPraAtivar;
+        }
     }
 
     public static void AtualizaLuzesDaRua()
