@@ -12,8 +12,7 @@ public class CyveviaTremParadoRandom : MonoBehaviour
     {
         try
         {
-            // Integer Random.Range excludes the max, so the roll is 0 to 100 inclusive.
-            objPraAtivar.SetActive(Random.Range(0, 101) <= chanceDeAparecerEm100);
+            objPraAtivar.SetActive(Random.Range(0, 100) < chanceDeAparecerEm100);
         }
         catch
         {

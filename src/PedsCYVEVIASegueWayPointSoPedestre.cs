@@ -174,9 +174,7 @@ public class PedsCYVEVIASegueWayPointSoPedestre : MonoBehaviour
         // the ped.
         anim.enabled = ehPraAtivar;
 
-        // The loop stops at Length minus one, so the last SkinnedMeshRenderer in the array is
-        // never switched.
-        for (int i = 0; i < rendererDaPessoa.Length - 1; i++)
+        for (int i = 0; i < rendererDaPessoa.Length; i++)
         {
             rendererDaPessoa[i].enabled = ehPraAtivar;
         }
