@@ -20,13 +20,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, spatialBlend, minDistance = 1f, maxDistance = 500f;
-        public bool loop, playOnAwake = true, mute;
+        public float volume = 1f, pitch = 1f, spatialBlend;
+        public bool loop, playOnAwake = true;
         [NonSerialized] bool tocando;
         [NonSerialized] float inicio;
 
         public bool isPlaying => tocando && clip != null && (loop || Time.time - inicio < clip.length);
-        public float time => tocando ? Time.time - inicio : 0f;
 
         public void Play()
         {
@@ -36,9 +35,7 @@ namespace UnityEngine
 
         public void Stop() => tocando = false;
         public void Pause() => tocando = false;
-        public void UnPause() => tocando = clip != null;
 
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
     }
 
     public class AudioListener : Behaviour
@@ -47,5 +44,4 @@ namespace UnityEngine
         public static bool pause;
     }
 
-    public class AudioReverbZone : Behaviour { }
 }

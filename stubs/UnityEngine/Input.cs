@@ -32,7 +32,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> seguradas = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> descidas = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> subidas = new HashSet<KeyCode>();
-        static Dictionary<string, (KeyCode[] pos, KeyCode[] neg)> botoes;
+        static Dictionary<string, KeyCode[]> botoes;
 
         internal static void Pressiona(KeyCode k)
         {
@@ -56,33 +56,13 @@ namespace UnityEngine
             FimDoFrame();
         }
 
-        public static bool anyKey => seguradas.Count > 0;
-        public static bool anyKeyDown => descidas.Count > 0;
-        public static Vector3 mousePosition => Vector3.zero;
-        public static bool touchSupported => false;
-        public static int touchCount => 0;
 
         public static bool GetKey(KeyCode key) => seguradas.Contains(key);
         public static bool GetKeyDown(KeyCode key) => descidas.Contains(key);
         public static bool GetKeyUp(KeyCode key) => subidas.Contains(key);
-        public static bool GetKey(string name) => GetKey(Tecla(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(Tecla(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(Tecla(name));
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 
-        public static bool GetButton(string buttonName) => Botao(buttonName).pos.Any(GetKey);
-        public static bool GetButtonDown(string buttonName) => Botao(buttonName).pos.Any(GetKeyDown);
-        public static bool GetButtonUp(string buttonName) => Botao(buttonName).pos.Any(GetKeyUp);
+        public static bool GetButtonUp(string buttonName) => Botao(buttonName).Any(GetKeyUp);
 
-        public static float GetAxis(string axisName)
-        {
-            var b = Botao(axisName);
-            return (b.pos.Any(GetKey) ? 1f : 0f) - (b.neg.Any(GetKey) ? 1f : 0f);
-        }
-
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         /// <summary>A key by Unity's input-manager name ("p", "f12", "left shift", "[/]"...).</summary>
         internal static KeyCode Tecla(string nome)
@@ -118,7 +98,7 @@ namespace UnityEngine
             throw new ArgumentException("Input Key named: " + nome + " is unknown");
         }
 
-        static (KeyCode[] pos, KeyCode[] neg) Botao(string nome)
+        static KeyCode[] Botao(string nome)
         {
             if (botoes == null) botoes = LeInputManager();
             if (!botoes.TryGetValue(nome, out var b))
@@ -128,9 +108,9 @@ namespace UnityEngine
 
         /// <summary>Reads ProjectSettings/InputManager.asset, looked for upward from the working
         /// folder and from the program's folder.</summary>
-        static Dictionary<string, (KeyCode[] pos, KeyCode[] neg)> LeInputManager()
+        static Dictionary<string, KeyCode[]> LeInputManager()
         {
-            var mapa = new Dictionary<string, (KeyCode[] pos, KeyCode[] neg)>();
+            var mapa = new Dictionary<string, KeyCode[]>();
             string arquivo = null;
             foreach (var inicio in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
             {
@@ -143,11 +123,10 @@ namespace UnityEngine
             if (arquivo == null) return mapa;
             string atual = null;
             var pos = new List<KeyCode>();
-            var neg = new List<KeyCode>();
             void Fecha()
             {
-                if (atual != null && !mapa.ContainsKey(atual)) mapa[atual] = (pos.ToArray(), neg.ToArray());
-                pos.Clear(); neg.Clear();
+                if (atual != null && !mapa.ContainsKey(atual)) mapa[atual] = pos.ToArray();
+                pos.Clear();
             }
             foreach (var linha in File.ReadAllLines(arquivo))
             {
@@ -157,7 +136,6 @@ namespace UnityEngine
                 string chave = l.Substring(0, i).Trim(), valor = l.Substring(i + 1).Trim();
                 if (chave == "m_Name") { Fecha(); atual = valor; }
                 else if (valor.Length > 0 && (chave == "positiveButton" || chave == "altPositiveButton")) pos.Add(Tecla(valor));
-                else if (valor.Length > 0 && (chave == "negativeButton" || chave == "altNegativeButton")) neg.Add(Tecla(valor));
             }
             Fecha();
             return mapa;

@@ -275,7 +275,7 @@ namespace UnityEngine
 
         static GameObject ClonaObjeto(GameObject g, Dictionary<object, object> mapa)
         {
-            var novo = new GameObject(g.name, (DadosCena)null) { ativo = g.ativo, etiqueta = g.etiqueta, layer = g.layer };
+            var novo = new GameObject(g.name, (DadosCena)null) { ativo = g.ativo, etiqueta = g.etiqueta };
             mapa[g] = novo;
             mapa[g.tr] = novo.tr;
             novo.tr.posLocal = g.tr.posLocal;

@@ -61,6 +61,7 @@ namespace UnityEngine
             Motor.AgendaDestruicao(obj, t);
         }
 
+
         public static void DestroyImmediate(Object obj) => Motor.DestroiAgora(obj);
 
         public static void DontDestroyOnLoad(Object target) => Motor.NaoDestruirAoCarregar(target);
@@ -85,14 +86,11 @@ namespace UnityEngine
         public override string name { get => go?.name; set => go.name = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public bool CompareTag(string tag) => go.CompareTag(tag);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(methodName, value, options);
     }
 
     /// <summary>A component that can be switched on and off (OnEnable/OnDisable).</summary>
@@ -111,7 +109,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => ligado && go != null && go.activeInHierarchy;
     }
 
     /// <summary>The base of every script: messages by name, Invoke and coroutines.</summary>
@@ -128,13 +125,9 @@ namespace UnityEngine
 
         public void CancelInvoke() => Motor.CancelaInvoke(this, null);
         public void CancelInvoke(string methodName) => Motor.CancelaInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Motor.EstaInvocando(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Motor.IniciaCorrotina(this, routine);
-        public void StopCoroutine(Coroutine routine) => Motor.ParaCorrotina(routine);
-        public void StopAllCoroutines() => Motor.ParaCorrotinas(this);
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class UnityException : Exception
@@ -152,16 +145,10 @@ namespace UnityEngine
         internal bool ativo = true;
         internal string etiqueta = "Untagged";
 
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, Motor.CenaParaNovos()) { }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, DadosCena cena)
         {
@@ -245,21 +232,11 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool achou = false;
-            Motor.Percorre(tr, t => t.go.activeInHierarchy, t => achou |= Motor.EnviaMensagem(t.go, methodName, value));
-            if (!achou && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
         public static GameObject Find(string name) =>
             Motor.ObjetosNoMundo().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Motor.ObjetosNoMundo().Where(g => g.activeInHierarchy && g.etiqueta == tag).ToArray();
 
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 }

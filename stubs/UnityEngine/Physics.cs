@@ -34,70 +34,24 @@ namespace UnityEngine
         internal override Vector3 centroLocal => center;
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f, height = 2f;
-        public Vector3 center;
-        internal override float raioEnvolvente => Math.Max(radius, height * 0.5f);
-        internal override Vector3 centroLocal => center;
-    }
-
-    public class MeshCollider : Collider
-    {
-        public bool convex;
-    }
-
     public class WheelCollider : Collider
     {
         public float radius = 0.5f;
         public float suspensionDistance = 0.3f;
-        public float motorTorque, brakeTorque, steerAngle;
-        public float rpm;
         internal override float raioEnvolvente => radius;
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 
     public class Rigidbody : Component
     {
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public float mass = 1f;
         public Vector3 centerOfMass;
-        public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true, detectCollisions = true;
-        public RigidbodyInterpolation interpolation;
-
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
-
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
-
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
+        public Vector3 velocity;
+        public bool isKinematic;
     }
 
-    public class Joint : Component
-    {
-        public Rigidbody connectedBody;
-    }
-
-    public class ConfigurableJoint : Joint { }
-    public class HingeJoint : Joint { }
-    public class FixedJoint : Joint { }
-
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+    public class ConfigurableJoint : Component { }
+    public class HingeJoint : Component { }
 
     public static class Physics
     {
@@ -106,10 +60,7 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> dentro = new HashSet<(Collider, Collider)>();
 
         public static bool autoSyncTransforms { get; set; } = true;
-        public static bool queriesHitTriggers { get; set; } = true;
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-        public static void SyncTransforms() { }
 
         internal static void Zera()
         {
@@ -125,15 +76,9 @@ namespace UnityEngine
             dentro.RemoveWhere(p => p.Item1 == c || p.Item2 == c);
         }
 
+        /// <summary>Every enabled collider (triggers too) that touches the sphere.</summary>
         public static Collider[] OverlapSphere(Vector3 position, float radius) =>
-            OverlapSphere(position, radius, ~0, QueryTriggerInteraction.UseGlobal);
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            bool comGatilhos = q == QueryTriggerInteraction.Collide || (q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
-            return colisores.Where(c => c.valido && (comGatilhos || !c.isTrigger) && ((1 << c.go.layer) & layerMask) != 0
-                                        && ToqueEsfera(c, position, radius)).ToArray();
-        }
+            colisores.Where(c => c.valido && ToqueEsfera(c, position, radius)).ToArray();
 
         /// <summary>One physics step: bodies move by their velocity, then triggers are checked.</summary>
         internal static void Passo(float dt)
@@ -180,7 +125,6 @@ namespace UnityEngine
         static bool ToqueEsfera(Collider c, Vector3 p, float r)
         {
             if (c is BoxCollider b) return Vector3.Distance(PontoMaisProximo(b, p), p) <= r;
-            if (c is MeshCollider) return false;
             return Vector3.Distance(c.centroMundo, p) <= r + c.raioEnvolvente;
         }
 
@@ -194,7 +138,6 @@ namespace UnityEngine
 
         static bool Tocam(Collider a, Collider b)
         {
-            if (a is MeshCollider || b is MeshCollider) return false;
             if (Vector3.Distance(a.centroMundo, b.centroMundo) > a.raioEnvolvente + b.raioEnvolvente) return false;
             if (a is BoxCollider ba && b is BoxCollider bb) return CaixasTocam(ba, bb);
             if (a is BoxCollider ca) return ToqueEsfera(ca, b.centroMundo, b.raioEnvolvente);

@@ -20,9 +20,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => valores.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => valores.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => valores.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => valores.ContainsKey(key);
-        public static void DeleteKey(string key) => valores.Remove(key);
-        public static void DeleteAll() => valores.Clear();
 
         /// <summary>One line a key: type, key and value separated by tabs (escaped).</summary>
         public static void Save()

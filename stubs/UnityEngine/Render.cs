@@ -9,7 +9,6 @@ using System.Linq;
 namespace UnityEngine.Rendering
 {
     public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }
 
 namespace UnityEngine
@@ -17,15 +16,12 @@ namespace UnityEngine
     public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
     public enum LightShadows { None, Hard, Soft }
     public enum LightType { Spot, Directional, Point, Area }
-    public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 
     public class Camera : Behaviour
     {
-        public float farClipPlane = 1000f, nearClipPlane = 0.3f, fieldOfView = 60f;
+        public float farClipPlane = 1000f;
         public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-        public bool allowMSAA = true, allowHDR = true;
-        public float depth;
-        public int cullingMask = ~0;
+        public bool allowMSAA = true;
 
         /// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
         public static Camera main =>
@@ -36,7 +32,7 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f, range = 10f, spotAngle = 30f, shadowStrength = 1f;
+        public float intensity = 1f, range = 10f;
         public LightShadows shadows = LightShadows.None;
         public LightType type = LightType.Point;
     }
@@ -56,7 +52,6 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public class Sprite : Object { public Texture2D texture; }
 
     /// <summary>Colours, textures, floats and keywords by property name.</summary>
     public class Material : Object
@@ -91,8 +86,6 @@ namespace UnityEngine
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public string[] shaderKeywords => palavras.ToArray();
 
         public void SetColor(string name, Color value) => cores[name] = value;
         public Color GetColor(string name) => cores.TryGetValue(name, out var c) ? c : (name == "_Color" ? Color.white : Color.black);
@@ -100,7 +93,6 @@ namespace UnityEngine
         public Texture GetTexture(string name) => texturas.TryGetValue(name, out var t) ? t : null;
         public void SetFloat(string name, float value) => numeros[name] = value;
         public float GetFloat(string name) => numeros.TryGetValue(name, out var f) ? f : 0f;
-        public bool HasProperty(string name) => true;
         public void EnableKeyword(string keyword) => palavras.Add(keyword);
         public void DisableKeyword(string keyword) => palavras.Remove(keyword);
         public bool IsKeywordEnabled(string keyword) => palavras.Contains(keyword);
@@ -110,10 +102,7 @@ namespace UnityEngine
     {
         public Vector3[] vertices = new Vector3[0];
         public int[] triangles = new int[0];
-        public Vector2[] uv = new Vector2[0];
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
+        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; }
     }
 
     public class MeshFilter : Component
@@ -126,8 +115,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
-        public bool receiveShadows = true;
         internal Material[] compartilhados = new Material[1];
         [NonSerialized] internal bool instanciado, visivel, estatico;
 
@@ -151,64 +138,34 @@ namespace UnityEngine
             set { sharedMaterial = value; instanciado = true; }
         }
 
-        public Material[] sharedMaterials { get => (Material[])compartilhados.Clone(); set => compartilhados = (Material[])value.Clone(); }
 
-        public Material[] materials
-        {
-            get
-            {
-                if (!instanciado)
-                {
-                    compartilhados = compartilhados.Select(m => m == null ? null : new Material(m) { name = m.name + " (Instance)" }).ToArray();
-                    instanciado = true;
-                }
-                return (Material[])compartilhados.Clone();
-            }
-            set { compartilhados = (Material[])value.Clone(); instanciado = true; }
-        }
 
-        public bool isVisible => visivel;
         public bool isPartOfStaticBatch => estatico;
     }
 
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
-    public class LineRenderer : Renderer { }
 
     public class Terrain : Behaviour
     {
-        public TerrainData terrainData;
-        public static Terrain activeTerrain => Object.FindObjectOfType<Terrain>();
-    }
-
-    public class TerrainData : Object
-    {
-        public int heightmapResolution = 33;
-        public Vector3 size = new Vector3(1000, 600, 1000);
     }
 
     public static class RenderSettings
     {
         public static Material skybox;
         public static Rendering.AmbientMode ambientMode;
-        public static Color ambientSkyColor, ambientEquatorColor, ambientGroundColor, ambientLight, fogColor;
-        public static bool fog;
-        public static float fogDensity, ambientIntensity = 1f;
-        public static FogMode fogMode = FogMode.ExponentialSquared;
-        public static Light sun;
+        public static Color ambientSkyColor, ambientEquatorColor, ambientGroundColor;
 
         internal static void Zera()
         {
-            skybox = null; ambientMode = Rendering.AmbientMode.Skybox; fog = false; sun = null;
-            ambientSkyColor = ambientEquatorColor = ambientGroundColor = ambientLight = fogColor = Color.gray;
+            skybox = null; ambientMode = Rendering.AmbientMode.Skybox;
+            ambientSkyColor = ambientEquatorColor = ambientGroundColor = Color.gray;
         }
     }
 
     public static class QualitySettings
     {
         public static float shadowDistance = 150f;
-        public static int antiAliasing, pixelLightCount = 4, vSyncCount = 1;
-        public static float lodBias = 1f;
     }
 
     public static class DynamicGI
@@ -234,7 +191,6 @@ namespace UnityEngine
         public static bool fullScreen { get; set; } = true;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static Resolution currentResolution => new Resolution { width = 1920, height = 1080, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { currentResolution };
 
         public static void SetResolution(int w, int h, bool full)
         {
@@ -254,9 +210,6 @@ namespace UnityEngine
         public static int systemMemorySize => (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024));
         /// <summary>The plain renderer has no video memory.</summary>
         public static int graphicsMemorySize => 0;
-        public static int processorCount => Environment.ProcessorCount;
-        public static string operatingSystem => Environment.OSVersion.ToString();
-        public static string deviceModel => "PC";
     }
 
     /// <summary>Writes a blank (black) PNG of the screen's size.</summary>
@@ -324,14 +277,7 @@ namespace UnityEngine
         public struct Particle
         {
             public Vector3 position, velocity;
-            public float remainingLifetime, startLifetime;
-        }
 
-        public struct MainModule
-        {
-            internal ParticleSystem ps;
-            public ParticleSystemSimulationSpace simulationSpace { get => ps.simulationSpace; set => ps.simulationSpace = value; }
-            public int maxParticles { get => ps.maxParticles; set => ps.maxParticles = value; }
         }
 
         public ParticleSystemSimulationSpace simulationSpace = ParticleSystemSimulationSpace.Local;
@@ -340,21 +286,17 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Particle> particulas = new List<Particle>();
         [NonSerialized] bool tocando = true, pausado;
 
-        public MainModule main => new MainModule { ps = this };
         public bool isPlaying => tocando && !pausado;
         public bool isPaused => pausado;
-        public bool isStopped => !tocando;
-        public int particleCount => particulas.Count;
 
         public void Play() { tocando = true; pausado = false; }
         public void Pause() { pausado = true; }
         public void Stop() { tocando = false; pausado = false; }
-        public void Clear() => particulas.Clear();
 
         public void Emit(int count)
         {
             for (int i = 0; i < count && particulas.Count < maxParticles; i++)
-                particulas.Add(new Particle { position = simulationSpace == ParticleSystemSimulationSpace.World ? transform.position : Vector3.zero, remainingLifetime = 5f, startLifetime = 5f });
+                particulas.Add(new Particle { position = simulationSpace == ParticleSystemSimulationSpace.World ? transform.position : Vector3.zero });
         }
 
         public int GetParticles(Particle[] particles)

@@ -12,9 +12,6 @@ namespace UnityEngine
         internal int frameFim;
         internal Action acao;
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Conclui()
         {
@@ -26,26 +23,16 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath => EngineHost.PastaDados();
-        public static string dataPath => AppContext.BaseDirectory;
-        public static bool isMobilePlatform => false;
-        public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = -1;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 
         [Obsolete("Use SceneManager.GetActiveScene().buildIndex")]
         public static int loadedLevel => SceneManagement.SceneManager.GetActiveScene().buildIndex;
-        [Obsolete("Use SceneManager.GetActiveScene().name")]
-        public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
         [Obsolete("Use SceneManager.LoadScene")]
         public static void LoadLevel(int index) => SceneManagement.SceneManager.LoadScene(index);
-        [Obsolete("Use SceneManager.LoadScene")]
-        public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
 
         /// <summary>Ends the host's loop: OnApplicationQuit, then every object is destroyed.</summary>
         public static void Quit() => EngineHost.PediuSair = true;
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android, IPhonePlayer }
 }
 
 namespace UnityEngine.SceneManagement
@@ -59,8 +46,6 @@ namespace UnityEngine.SceneManagement
         public string name => dados?.nome;
         public int buildIndex => dados?.indice ?? -1;
         public bool isLoaded => dados != null && dados.carregada;
-        public bool IsValid() => dados != null;
-        public int rootCount => GetRootGameObjects().Length;
         public GameObject[] GetRootGameObjects()
         {
             var d = dados;
@@ -80,17 +65,9 @@ namespace UnityEngine.SceneManagement
         static Registro pedidoUnico;
 
         public static int sceneCount => Motor.cenasCarregadas.Count;
-        public static int sceneCountInBuildSettings => registradas.Count;
 
         public static Scene GetActiveScene() => new Scene(Motor.cenaAtiva);
         public static Scene GetSceneAt(int index) => new Scene(Motor.cenasCarregadas[index]);
-        public static Scene GetSceneByName(string name) => new Scene(Motor.cenasCarregadas.FirstOrDefault(c => c.nome == name));
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            Motor.cenaAtiva = scene.dados;
-            return true;
-        }
 
         static Registro Acha(string nome) => registradas.FirstOrDefault(r => r.nome == nome || System.IO.Path.GetFileNameWithoutExtension(r.nome) == nome);
         static Registro Acha(int indice) => registradas.FirstOrDefault(r => r.indice == indice);
@@ -105,8 +82,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>Single load: done at the end of this frame, as Unity does on the next one.</summary>
         public static void LoadScene(int sceneBuildIndex) => LoadScene(Exige(Acha(sceneBuildIndex), sceneBuildIndex), LoadSceneMode.Single);
         public static void LoadScene(string sceneName) => LoadScene(Exige(Acha(sceneName), sceneName), LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadScene(Exige(Acha(sceneName), sceneName), mode);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(Exige(Acha(sceneBuildIndex), sceneBuildIndex), mode);
 
         static void LoadScene(Registro r, LoadSceneMode mode)
         {
@@ -116,7 +91,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => CarregaAsync(Exige(Acha(sceneName), sceneName), mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => CarregaAsync(Exige(Acha(sceneBuildIndex), sceneBuildIndex), mode);
 
         static AsyncOperation CarregaAsync(Registro r, LoadSceneMode mode)
         {
@@ -132,8 +106,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) => Descarrega(Motor.cenasCarregadas.FirstOrDefault(c => c.nome == sceneName));
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) => Descarrega(Motor.cenasCarregadas.FirstOrDefault(c => c.indice == sceneBuildIndex));
-        public static AsyncOperation UnloadSceneAsync(Scene scene) => Descarrega(scene.dados);
 
         static AsyncOperation Descarrega(DadosCena cena)
         {

@@ -12,8 +12,6 @@ namespace UnityEngine
         public static float fixedTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad => t;
-        public static float smoothDeltaTime => dt;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
 

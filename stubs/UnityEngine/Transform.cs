@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public Vector3 localPosition { get => posLocal; set => posLocal = value; }
         public Quaternion localRotation { get => rotLocal; set => rotLocal = value; }
-        public Vector3 localScale { get => Vector3.one; set { } }
-        public Vector3 lossyScale => Vector3.one;
 
         public Vector3 position
         {
@@ -35,7 +33,7 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => rotLocal.eulerAngles; set => rotLocal = Quaternion.Euler(value); }
 
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
@@ -51,8 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount => filhos.Count;
-        public Transform GetChild(int index) => filhos[index];
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -93,7 +89,6 @@ namespace UnityEngine
             return atual;
         }
 
-        public Transform FindChild(string n) => Find(n);
 
         public bool IsChildOf(Transform p)
         {
@@ -111,9 +106,6 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
 
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? rotation * translation : translation;
-
         public void LookAt(Transform target) => LookAt(target.position);
 
         public void LookAt(Vector3 worldPosition)
@@ -124,8 +116,6 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * p;
         public Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public IEnumerator GetEnumerator() => new List<Transform>(filhos).GetEnumerator();
     }

@@ -2,55 +2,26 @@
 // their values; nothing is drawn.
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour
-    {
-        public Color color = Color.white;
-    }
-
-    public class Text : Graphic
+    public class Text : MonoBehaviour
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
-    public class Image : Graphic
-    {
-        public Sprite sprite;
-        public float fillAmount = 1f;
-    }
-
-    public class RawImage : Graphic
-    {
-        public Texture texture;
-    }
-
-    public class Selectable : MonoBehaviour
-    {
-        public bool interactable = true;
-    }
-
-    public class Button : Selectable { }
-
-    public class Toggle : Selectable
+    public class Toggle : MonoBehaviour
     {
         public bool isOn;
     }
 
     /// <summary>The value is kept within minValue and maxValue, as Unity does.</summary>
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         public float minValue, maxValue = 1f;
-        public bool wholeNumbers;
         float valor;
 
         public float value
         {
             get => valor;
-            set
-            {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                valor = wholeNumbers ? Mathf.Round(v) : v;
-            }
+            set => valor = Mathf.Clamp(value, minValue, maxValue);
         }
     }
 }
