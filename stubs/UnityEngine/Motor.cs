@@ -101,8 +101,6 @@ namespace UnityEngine
             return ms;
         }
 
-        internal static bool TemMetodo(Component c, string nome) => Metodos(c.GetType(), nome).Length > 0;
-
         /// <summary>Calls a message on one component; an exception is logged and the frame goes on.</summary>
         internal static bool Chama(Component c, string nome, object arg = null, bool comArg = false)
         {
@@ -622,5 +620,4 @@ namespace UnityEngine
     }
 
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 }
