@@ -111,6 +111,8 @@ public static partial class Cenas
         bus.animarCatracaATU1 = true;
         bus.posicaoCamF1 = Peca("PosicaoCamF1").transform;
         bus.posicaoCamF1.localPosition = new Vector3(-0.8f, 2.2f, 5);
+        // The main camera rides in the bus at the driver's place
+        Camera.main.transform.SetParent(bus.posicaoCamF1, false);
 
         bus.somLigandoEletrica = Som("ligandoEletrica", 1);
         bus.somDesligandoEletrica = Som("desligandoEletrica", 1);

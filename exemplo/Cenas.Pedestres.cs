@@ -30,11 +30,11 @@ public static partial class Cenas
         controle.prefabsCiclistas = new[] { ciclista };
 
         // The sidewalk at z = 24: S0 (spawner) → S1, which branches to X1 → X2 (end), else → S2 → S3 (end).
-        var s1 = PontoPeds("S1", -8, 24, PontoPeds("S2", -4, 24, PontoPeds("S3", 0, 24, null)));
-        s1.altWayPoint = PontoPeds("X1", -8, 27, PontoPeds("X2", -4, 27, null)).transform;
-        PontoPeds("S0", -12, 24, s1).isSpawner = true;
+        var s1 = PontoPeds("S1", -28, 24, PontoPeds("S2", -24, 24, PontoPeds("S3", -20, 24, null)));
+        s1.altWayPoint = PontoPeds("X1", -28, 27, PontoPeds("X2", -24, 27, null)).transform;
+        PontoPeds("S0", -32, 24, s1).isSpawner = true;
         var spawn = new GameObject("SpawnPed").AddComponent<CYVEVIASpawnPED>();
-        spawn.transform.position = new Vector3(-14, 0, 22);
+        spawn.transform.position = new Vector3(-34, 0, 22);
         spawn.proximoPathProAI = s1.transform;
 
         // A crossing made of PedsCYVEVIAWayPoint: Q0 hands peds on to Q1, the end.

@@ -449,6 +449,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
             }
         }
         catch { }
+        PassaEstadoAoInput();
 
 
 
@@ -901,6 +902,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
             LigaDesligaOnibus();
             for (int i = 1; i <= 3; i++) LigaDesligaLuzInterna(i);
             AtualizaLuzFreioDeMao();
+            PassaEstadoAoInput();
         }
         if (Input.GetKeyDown(KeyCode.N)) TrocaMarcha(0);
         if (Input.GetKeyDown(KeyCode.R)) TrocaMarcha(2);
@@ -908,6 +910,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
         {
             freioDeMaoAtivado = !freioDeMaoAtivado;
             AtualizaLuzFreioDeMao();
+            PassaEstadoAoInput();
         }
         if (Input.GetKeyDown(KeyCode.DownArrow) && !tahParado) TocaFreioPisada();
         if (podeAnimarCatracaATU1 && pecaCatracaATU1) pecaCatracaATU1.Rotate(120f * Time.deltaTime / tempoResetCatracaATU1, 0, 0);
@@ -920,6 +923,16 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
         NDR = (NDR == marcha) ? 1 : marcha;
         AtualizaCambioManual();
         AtualizaCambioAutomatico();
+        PassaEstadoAoInput();
+    }
+
+    /// <summary>O input do EVP só puxa o ônibus como ele deixa: motor ligado, marcha engatada, freio de mão solto.</summary>
+    void PassaEstadoAoInput()
+    {
+        if (scriptInput == null) return;
+        scriptInput.motorLigado = motorLigado;
+        scriptInput.marcha = NDR;
+        scriptInput.freioDeMao = freioDeMaoAtivado;
     }
 
     void AtualizaLuzFreioDeMao()

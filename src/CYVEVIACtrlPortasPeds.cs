@@ -29,11 +29,14 @@ public class CYVEVIACtrlPortasPeds : MonoBehaviour
         }
     }
 
-    /// <summary>Abre a porta fechada ou fecha a aberta.</summary>
+    /// <summary>Abre a porta fechada ou fecha a aberta. Uma porta de saída que abre atende o pedido
+    /// de parada, e a campainha pode tocar de novo.</summary>
     public void AbreFechaPorta(int porta)
     {
         portaAberta[porta] = !portaAberta[porta];
         portas[porta].localEulerAngles = new Vector3(0, portaAberta[porta] ? anguloPortaAberta : 0, 0);
+        var bus = GetComponent<CYVEVIAControlesBus>();
+        if (portaAberta[porta] && porta >= qtdePortasDeEntrada && bus) bus.jaTocouCampainha = false;
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -120,6 +121,13 @@ public class OnibusTestes : Base
         Assert.False(bus.ASsomCampainha.isPlaying);
         EngineHost.Roda(6);
         Assert.Single(EngineHost.Logs, l => l.Contains("Cobrador"));
+
+        // That ring stays pending until an exit door opens at the next stop
+        EngineHost.Tecla(KeyCode.KeypadMultiply);
+        EngineHost.Tecla(KeyCode.F7);
+        EngineHost.Tecla(KeyCode.F7);
+        bus.TocaCampainha();
+        Assert.True(bus.ASsomCampainha.isPlaying);
     }
 
     [Fact]
@@ -138,29 +146,62 @@ public class OnibusTestes : Base
         Assert.Equal(0, Angulo("Tampoes"));
     }
 
+    static void Segura(KeyCode tecla, float segundos)
+    {
+        EngineHost.Pressiona(tecla);
+        EngineHost.Roda(segundos);
+        EngineHost.Solta(tecla);
+    }
+
     [Fact]
-    public void VelocidadeEDistanciaSemContarAMovidaDaOrigem()
+    public void ParadoAlemDe100mOMundoVoltaComACameraSemContarAMovida()
     {
         PlayerPrefs.SetFloat("DPT_pbc", 100);
         Abre(0);
         var bus = Bus;
-        EngineHost.Pressiona(KeyCode.UpArrow);
-        EngineHost.Roda(2);
-        EngineHost.Solta(KeyCode.UpArrow);
-        Assert.InRange(bus.speedkmh, 20f, 22f);
+        Segura(KeyCode.UpArrow, 8);
+        Assert.InRange(bus.speedkmh, 71f, 73f);
         EngineHost.Tecla(KeyCode.DownArrow);
         Assert.True(bus.ASsomFreioPisada.isPlaying);
-        EngineHost.Pressiona(KeyCode.DownArrow);
-        EngineHost.Roda(2);
+        var carros = Object.FindObjectsOfType<NovoAI_SegueWaypoint>();
+        Segura(KeyCode.DownArrow, 6);
         Assert.True(bus.tahParado);
-        float andou = bus.transform.position.z - 10;
-        Assert.Equal(andou, bus.distPercorrida, 1);
-        Assert.Equal(100 + andou, bus.distPercorridaTotal, 1);
+        // The camera rides in the bus, so the stop 118 m away brings the driver's place back to the origin
+        Assert.InRange(bus.posicaoCamF1.position.magnitude, 0f, 1f);
+        Assert.InRange(bus.distPercorrida, 115f, 122f);
+        Assert.Equal(100 + bus.distPercorrida, bus.distPercorridaTotal, 1);
+        EngineHost.Roda(5);
+        var novos = Object.FindObjectsOfType<NovoAI_SegueWaypoint>().Except(carros).ToList();
+        Assert.NotEmpty(novos);
+        Assert.All(novos, c => Assert.InRange(Vector3.Distance(c.transform.position, bus.transform.position), 50f, 260f));
+    }
 
-        Camera.main.transform.position = new Vector3(0, 0, 150);
-        EngineHost.Roda(1);
-        Assert.Equal(andou - 140, bus.transform.position.z, 2);
-        Assert.Equal(andou, bus.distPercorrida, 1);
+    [Fact]
+    public void SetasViramEMotorMarchaEFreioDeMaoChegamNasRodas()
+    {
+        Abre(0);
+        var bus = Bus;
+        // Off, in neutral or on the hand brake the bus does not pull
+        foreach (var tecla in new[] { KeyCode.M, KeyCode.N, KeyCode.Period })
+        {
+            EngineHost.Tecla(tecla);
+            Segura(KeyCode.UpArrow, 1);
+            Assert.Equal(10f, bus.transform.position.z, 3);
+            EngineHost.Tecla(tecla);
+        }
+        EngineHost.Tecla(KeyCode.R);
+        Segura(KeyCode.UpArrow, 1);
+        Assert.True(bus.transform.position.z < 9);
+        Segura(KeyCode.DownArrow, 1);
+        Assert.True(bus.tahParado);
+        EngineHost.Tecla(KeyCode.R);
+        EngineHost.Pressiona(KeyCode.RightArrow);
+        Segura(KeyCode.UpArrow, 3);
+        Assert.True(bus.transform.forward.x > 0.2f);
+        EngineHost.Tecla(KeyCode.Period);
+        EngineHost.Frame();
+        EngineHost.Frame();
+        Assert.True(bus.tahParado);
     }
 
     [Fact]
@@ -173,7 +214,7 @@ public class OnibusTestes : Base
         EngineHost.Roda(1);
         string texto = Acha<Text>("FPS").text;
         Assert.Contains("ms ", texto);
-        Assert.Contains((int)Bus.speedkmh + " km/h - DO: 0 - DP: " + (int)Bus.distPercorrida + "m - DPT: ", texto);
+        Assert.Contains((int)Bus.speedkmh + " km/h - DO: " + Object.FindObjectOfType<FloatingOrigin>().distanciaDaOrigem + " - DP: " + (int)Bus.distPercorrida + "m - DPT: ", texto);
         Assert.Contains("Catracados agora: 1 - Neste carro: 1 - Total: 1", texto);
     }
 

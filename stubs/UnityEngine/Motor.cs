@@ -595,8 +595,9 @@ namespace UnityEngine
             try { construtor(); }
             finally { construindoCena = false; }
             if (!ativa) cenaAtiva = anterior ?? cena;
-            foreach (var g in objetos.Where(x => !x.destruido && x.tr.pai == null && x.cenaRaiz == cena).ToList())
-                if (g.activeInHierarchy) AtivaHierarquia(g);
+            // Awake and OnEnable in the order the scene's objects were made
+            foreach (var g in objetos.Where(x => !x.destruido && x.cena == cena).ToList())
+                if (g.activeInHierarchy) foreach (var c in g.componentes.ToList()) Acorda(c);
             return cena;
         }
     }
