@@ -18,6 +18,8 @@ public static partial class Cenas
         var corpo = ped.AddComponent<SphereCollider>();
         corpo.isTrigger = true;
         corpo.radius = 0.3f;
+        // The crossing's trigger reaches the ped through this body
+        ped.AddComponent<Rigidbody>().isKinematic = true;
         ped.AddComponent<PedsCYVEVIASegueWayPointSoPedestre>();
         ped.SetActive(false);
         var ciclista = EngineHost.NovoPrefab("Ciclista");

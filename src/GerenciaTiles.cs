@@ -24,12 +24,21 @@ public class GerenciaTiles : MonoBehaviour
     public float distanciaPraCarregar = 500f;
 
     private readonly List<string> cenasEmAndamento = new List<string>();
+    /// <summary>Onde cada centro estava quando o mapa começou; a origem flutuante move os centros com o mundo.</summary>
+    private readonly Dictionary<string, Vector3> centrosNoInicio = new Dictionary<string, Vector3>();
 
     private void Awake()
     {
         // Os estáticos sobram da carga anterior do mapa
         contadorCenasCarregando = 0;
         listaDeCenas.Clear();
+        foreach (Transform tile in transform) centrosNoInicio[tile.name] = tile.position;
+    }
+
+    private void OnDestroy()
+    {
+        // As cargas em andamento morrem com o mapa
+        contadorCenasCarregando -= cenasEmAndamento.Count;
     }
 
     private void Update()
@@ -53,6 +62,9 @@ public class GerenciaTiles : MonoBehaviour
         if (carregar)
         {
             listaDeCenas.Add(cena);
+            // O tile chega onde foi feito: vai até onde o centro dele está agora
+            Vector3 movida = transform.Find(cena).position - centrosNoInicio[cena];
+            foreach (GameObject raiz in SceneManager.GetSceneByName(cena).GetRootGameObjects()) raiz.transform.position += movida;
             // As lâmpadas do mapa contínuo chegam com os tiles
             MEPCONTROL.AtualizaLuzesDaRua();
         }

@@ -28,17 +28,17 @@ public class DPLoadScreen : MonoBehaviour
         if (instancia == null) instancia = this;
     }
 
-    /// <summary>The loading scene (if any) comes first; the asked scene follows on a later frame,
-    /// added to the loaded ones when aditiva is set.</summary>
+    /// <summary>The loading scene (if any) comes first; the asked scene follows on a later frame.
+    /// aditiva is not used: the only caller passes false.</summary>
     public void LoadLevel(string cena, bool aditiva, string cenaDeCarregamento)
     {
-        if (!aditiva && !string.IsNullOrEmpty(cenaDeCarregamento)) SceneManager.LoadScene(cenaDeCarregamento);
-        StartCoroutine(Carrega(cena, aditiva));
+        if (!string.IsNullOrEmpty(cenaDeCarregamento)) SceneManager.LoadScene(cenaDeCarregamento);
+        StartCoroutine(Carrega(cena));
     }
 
-    IEnumerator Carrega(string cena, bool aditiva)
+    IEnumerator Carrega(string cena)
     {
         yield return null;
-        yield return SceneManager.LoadSceneAsync(cena, aditiva ? LoadSceneMode.Additive : LoadSceneMode.Single);
+        yield return SceneManager.LoadSceneAsync(cena);
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace XFrameEffect
 {
-    public enum XFRAME_DOWNSAMPLING_METHOD { Disabled, AdaptativeDownsampling, FixedDownsampling }
+    public enum XFRAME_DOWNSAMPLING_METHOD { AdaptativeDownsampling }
 
     public class XFrameManager : MonoBehaviour
     {

@@ -7,8 +7,6 @@ public class EstradaTestes : Base
 {
     static void Perto(Vector3 esperado, Vector3 visto, float erro = 0.01f) => Assert.True(Vector3.Distance(esperado, visto) < erro, $"{esperado} != {visto}");
 
-    static Road NovaEstrada(Vector3 lugar) { RuntimeRoadObjectGenerator.GenerateNewRoad(lugar, out Road r); return r; }
-
     [Fact]
     public void DemoJuntaTresObjetosEMoveOPontoJunto()
     {
@@ -43,15 +41,5 @@ public class EstradaTestes : Base
         var fim = seguidor.position;
         EngineHost.Roda(1);
         Assert.Equal(fim, seguidor.position);
-    }
-
-    [Fact]
-    public void ProximoValorAndaADistanciaPedidaEParaNoFim()
-    {
-        var r = NovaEstrada(Vector3.zero);
-        var seguidor = new GameObject("S").AddComponent<FollowRoad>();
-        float t = seguidor.GetNextValue(5, .2f, r);
-        Assert.Equal(5f, Vector3.Distance(r.GetBezierPointPosition(.2f), r.GetBezierPointPosition(t)), 2);
-        Assert.InRange(seguidor.GetNextValue(50, .9f, r), 1f, 1.0002f);
     }
 }

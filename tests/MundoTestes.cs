@@ -59,12 +59,16 @@ public class MundoTestes : Base
     public void F12TrocaOCeuEGuardaOIndice()
     {
         PlayerPrefs.SetInt("indexCeu", 16);
-        Abre(0);
+        // No bus here: its own saving on quit would write the prefs anyway
+        EngineHost.RegistraCena(5, "SemOnibus", () => { Cenas.MontaCamera(); Cenas.MontaCanvas(); });
+        Abre(5);
         Assert.Equal("imgsSkyBoxDia/16", Ceu);
         EngineHost.Tecla(KeyCode.F12);
         Assert.Equal("imgsSkyBoxDia/17", Ceu);
         EngineHost.Tecla(KeyCode.F12);
         Assert.Equal("imgsSkyBoxDia/0", Ceu);
+        EngineHost.Encerra();
+        EngineHost.Reinicia(pasta);
         Assert.Equal(0, PlayerPrefs.GetInt("indexCeu", -1));
     }
 
@@ -261,6 +265,31 @@ public class MundoTestes : Base
         Assert.Equal(new[] { Cenas.TileB }, GerenciaTiles.listaDeCenas);
         Assert.Null(GameObject.Find("TileAPosteFalso"));
         Assert.NotNull(GameObject.Find("TileBPosteFalso"));
+    }
+
+    [Fact]
+    public void TileCarregadoDepoisDaMovidaChegaNoCentroDele()
+    {
+        Abre(2);
+        var onibus = GameObject.Find("Onibus").transform;
+        onibus.position = new Vector3(0, 0, 650);
+        EngineHost.Roda(1);
+        Assert.InRange(onibus.position.z, -10f, 0f);
+        onibus.position += new Vector3(0, 0, 100);
+        EngineHost.Roda(0.2f);
+        Assert.Contains(Cenas.TileB, GerenciaTiles.listaDeCenas);
+        Vector3 centro = GameObject.Find("Tiles").transform.Find(Cenas.TileB).position;
+        Assert.True(GameObject.Find("TileBPosteFalso").transform.position == centro);
+    }
+
+    [Fact]
+    public void SairDoMapaComTileCarregandoZeraOContador()
+    {
+        Abre(2);
+        Assert.Equal(1, GerenciaTiles.contadorCenasCarregando);
+        Camera.main.SendMessage("AlternaLevel");
+        EngineHost.Frame();
+        Assert.Equal(0, GerenciaTiles.contadorCenasCarregando);
     }
 
     [Fact]

@@ -104,6 +104,13 @@ public class TrafegoTestes : Base
     public void CarroParaAtrasDoBloqueioEDoOnibusDoJogadorESegueDepois()
     {
         Abre(0);
+        // A Player-tagged collider with no Rigidbody sets off no trigger
+        var semCorpo = new GameObject("SemCorpo") { tag = "Player" };
+        semCorpo.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
+        semCorpo.transform.position = Em("ZonaRespeito");
+        EngineHost.Frame();
+        Assert.False(Acha<respeitoBusJogador>("ZonaRespeito").objBloqueios.activeSelf);
+        Object.Destroy(semCorpo);
         var onibus = GameObject.Find("Onibus").transform;
         onibus.position = Em("ZonaRespeito");
         var carro = Carro(new Vector3(30, 0, 30), "A3");

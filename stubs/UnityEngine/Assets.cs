@@ -10,7 +10,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) => EngineHost.recursos.TryGetValue(path, out var o) ? o : null;
-        public static Object Load(string path, Type systemTypeInstance) => systemTypeInstance.IsInstanceOfType(Load(path)) ? Load(path) : null;
         public static AsyncOperation UnloadUnusedAssets()
         {
             var op = new AsyncOperation();
@@ -33,7 +32,6 @@ namespace UnityEngine
 
         public Object LoadAsset(string name) => conteudo.TryGetValue(name, out var o) ? o : null;
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name) as T;
-        public Object LoadAsset(string name, Type type) => type.IsInstanceOfType(LoadAsset(name)) ? LoadAsset(name) : null;
         public void Unload(bool unloadAllLoadedObjects) { }
     }
 
@@ -41,7 +39,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parametros = new Dictionary<int, object>();
-        public float speed = 1f;
 
         /// <summary>A fixed hash of the name (FNV-1a), the same on every run.</summary>
         public static int StringToHash(string name)
@@ -55,10 +52,8 @@ namespace UnityEngine
         }
 
         public void SetFloat(int id, float value) => parametros[id] = value;
-        public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public float GetFloat(int id) => parametros.TryGetValue(id, out var v) && v is float f ? f : 0f;
         public float GetFloat(string name) => GetFloat(StringToHash(name));
         public void SetBool(int id, bool value) => parametros[id] = value;
-        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): plain audio. A source "plays" while its clip's
-// length has not yet passed in scaled time (or until stopped, when looping). Nothing is heard.
+// length has not yet passed in scaled time (or until stopped). Nothing is heard.
 using System;
 using System.Collections.Generic;
 
@@ -20,12 +20,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, spatialBlend;
-        public bool loop, playOnAwake = true;
+        public float volume = 1f, spatialBlend;
+        public bool playOnAwake = true;
         [NonSerialized] bool tocando;
         [NonSerialized] float inicio;
 
-        public bool isPlaying => tocando && clip != null && (loop || Time.time - inicio < clip.length);
+        public bool isPlaying => tocando && clip != null && Time.time - inicio < clip.length;
 
         public void Play()
         {
@@ -34,14 +34,12 @@ namespace UnityEngine
         }
 
         public void Stop() => tocando = false;
-        public void Pause() => tocando = false;
 
     }
 
     public class AudioListener : Behaviour
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
 }

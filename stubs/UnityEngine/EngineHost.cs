@@ -48,7 +48,6 @@ namespace UnityEngine
             Logs.Clear();
             PediuSair = false;
             AudioListener.volume = 1f;
-            AudioListener.pause = false;
             RenderSettings.Zera();
             QualitySettings.shadowDistance = 150f;
             Screen.Zera();
@@ -102,13 +101,15 @@ namespace UnityEngine
             return g;
         }
 
-        /// <summary>The game quits: OnApplicationQuit on every script, then everything is destroyed.</summary>
+        /// <summary>The game quits: OnApplicationQuit on every script, then everything is destroyed
+        /// and the PlayerPrefs are written, as Unity does on quit.</summary>
         public static void Encerra()
         {
             Motor.ChamaEmTodosOsScripts("OnApplicationQuit");
             foreach (var c in Motor.cenasCarregadas.ToList()) Motor.DescarregaCena(c);
             Motor.DescarregaCena(Motor.cenaMantidos);
             Motor.cenaMantidos.carregada = true;
+            PlayerPrefs.Save();
             PediuSair = true;
         }
 

@@ -418,7 +418,7 @@ namespace UnityEngine
             invocacoes.Add(new Invocacao { dono = mb, metodo = metodo, quando = Time.time + tempo, intervalo = intervalo });
 
         internal static void CancelaInvoke(MonoBehaviour mb, string metodo) =>
-            invocacoes.RemoveAll(i => i.dono == mb && (metodo == null || i.metodo == metodo));
+            invocacoes.RemoveAll(i => i.dono == mb && i.metodo == metodo);
 
         internal static bool EstaInvocando(MonoBehaviour mb, string metodo) =>
             invocacoes.Any(i => i.dono == mb && i.metodo == metodo);

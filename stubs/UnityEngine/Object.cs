@@ -46,13 +46,8 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) => Motor.Instancia(original, null, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Motor.Instancia(original, null, null, parent);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Motor.Instancia(original, position, rotation, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Motor.Instancia(original, position, rotation, parent);
         public static T Instantiate<T>(T original) where T : Object => (T)Motor.Instancia(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Motor.Instancia(original, null, null, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Motor.Instancia(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Motor.Instancia(original, position, rotation, parent);
 
         /// <summary>Destroys at the end of the frame (or after t seconds of scaled time).</summary>
         public static void Destroy(Object obj, float t = 0f)
@@ -88,7 +83,6 @@ namespace UnityEngine
         public T GetComponent<T>() => go.GetComponent<T>();
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public bool CompareTag(string tag) => go.CompareTag(tag);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
     }
@@ -123,7 +117,6 @@ namespace UnityEngine
             Motor.AgendaInvoke(this, methodName, time, repeatRate);
         }
 
-        public void CancelInvoke() => Motor.CancelaInvoke(this, null);
         public void CancelInvoke(string methodName) => Motor.CancelaInvoke(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Motor.IniciaCorrotina(this, routine);
@@ -161,7 +154,6 @@ namespace UnityEngine
 
         public Transform transform => tr;
         public GameObject gameObject => this;
-        public Scene scene => new Scene(cena);
         internal DadosCena cena => tr.root.go.cenaRaiz;
         /// <summary>Lives in a loaded scene (or among the kept objects): receives messages.</summary>
         internal bool noMundo => !destruido && cena != null;
@@ -199,12 +191,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in componentes) if (!c.destruido && type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>() => componentes.Where(c => !c.destruido).OfType<T>().ToArray();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -213,8 +199,6 @@ namespace UnityEngine
             Motor.Percorre(tr, t => includeInactive || t.go.activeInHierarchy, t => lista.AddRange(t.go.GetComponents<T>()));
             return lista.ToArray();
         }
-
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T GetComponentInParent<T>()
         {

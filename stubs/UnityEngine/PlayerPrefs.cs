@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => valores[key] = value;
         public static void SetFloat(string key, float value) => valores[key] = value;
-        public static void SetString(string key, string value) => valores[key] = value;
         public static int GetInt(string key, int defaultValue = 0) => valores.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => valores.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => valores.TryGetValue(key, out var v) && v is string s ? s : defaultValue;

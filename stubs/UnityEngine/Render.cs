@@ -85,12 +85,8 @@ namespace UnityEngine
             return m;
         }
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-
         public void SetColor(string name, Color value) => cores[name] = value;
-        public Color GetColor(string name) => cores.TryGetValue(name, out var c) ? c : (name == "_Color" ? Color.white : Color.black);
         public void SetTexture(string name, Texture value) => texturas[name] = value;
-        public Texture GetTexture(string name) => texturas.TryGetValue(name, out var t) ? t : null;
         public void SetFloat(string name, float value) => numeros[name] = value;
         public float GetFloat(string name) => numeros.TryGetValue(name, out var f) ? f : 0f;
         public void EnableKeyword(string keyword) => palavras.Add(keyword);
@@ -144,7 +140,7 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
+    public class SkinnedMeshRenderer : Renderer { }
 
     public class Terrain : Behaviour
     {
@@ -175,7 +171,7 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width, height, refreshRate;
+        public int width, height;
     }
 
     public static class SleepTimeout
@@ -188,20 +184,18 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; } = true;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static Resolution currentResolution => new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        public static Resolution currentResolution => new Resolution { width = 1920, height = 1080 };
 
         public static void SetResolution(int w, int h, bool full)
         {
             width = w;
             height = h;
-            fullScreen = full;
         }
 
         internal static void Zera()
         {
-            width = 1920; height = 1080; fullScreen = true; sleepTimeout = SleepTimeout.SystemSetting;
+            width = 1920; height = 1080; sleepTimeout = SleepTimeout.SystemSetting;
         }
     }
 
@@ -276,13 +270,12 @@ namespace UnityEngine
     {
         public struct Particle
         {
-            public Vector3 position, velocity;
+            public Vector3 position;
 
         }
 
         public ParticleSystemSimulationSpace simulationSpace = ParticleSystemSimulationSpace.Local;
         public int maxParticles = 1000;
-        public bool playOnAwake = true;
         [NonSerialized] internal readonly List<Particle> particulas = new List<Particle>();
         [NonSerialized] bool tocando = true, pausado;
 
@@ -291,7 +284,6 @@ namespace UnityEngine
 
         public void Play() { tocando = true; pausado = false; }
         public void Pause() { pausado = true; }
-        public void Stop() { tocando = false; pausado = false; }
 
         public void Emit(int count)
         {
@@ -311,17 +303,12 @@ namespace UnityEngine
             particulas.Clear();
             for (int i = 0; i < size && i < particles.Length; i++) particulas.Add(particles[i]);
         }
-
-        public void SetParticles(Particle[] particles) => SetParticles(particles, particles.Length);
     }
 
     public static class Gizmos
     {
         public static Color color;
         public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }

@@ -12,11 +12,9 @@ namespace UnityEngine
         internal int frameFim;
         internal Action acao;
         public bool isDone { get; internal set; }
-        public event Action<AsyncOperation> completed;
         internal void Conclui()
         {
             isDone = true;
-            completed?.Invoke(this);
         }
     }
 
@@ -45,7 +43,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(DadosCena d) { dados = d; }
         public string name => dados?.nome;
         public int buildIndex => dados?.indice ?? -1;
-        public bool isLoaded => dados != null && dados.carregada;
         public GameObject[] GetRootGameObjects()
         {
             var d = dados;
@@ -68,6 +65,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => new Scene(Motor.cenaAtiva);
         public static Scene GetSceneAt(int index) => new Scene(Motor.cenasCarregadas[index]);
+        public static Scene GetSceneByName(string name) => new Scene(Motor.cenasCarregadas.FirstOrDefault(c => c.nome == name));
 
         static Registro Acha(string nome) => registradas.FirstOrDefault(r => r.nome == nome || System.IO.Path.GetFileNameWithoutExtension(r.nome) == nome);
         static Registro Acha(int indice) => registradas.FirstOrDefault(r => r.indice == indice);

@@ -30,7 +30,6 @@ namespace UnityEngine
             set => rotLocal = pai == null ? value : Quaternion.Inverse(pai.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => rotLocal.eulerAngles; set => rotLocal = Quaternion.Euler(value); }
 
         public Vector3 forward => rotation * Vector3.forward;
