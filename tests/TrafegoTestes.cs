@@ -101,6 +101,17 @@ public class TrafegoTestes : Base
     }
 
     [Fact]
+    public void CarroQueEntraNaColisaoDoOnibusBateEFica()
+    {
+        Abre(0);
+        Vector3 lugar = GameObject.Find("Onibus").transform.position;
+        var carro = Carro(lugar, "A1");
+        EngineHost.Roda(1);
+        Assert.Equal(0, carro.currentSpeed);
+        Assert.True(carro.transform.position == lugar);
+    }
+
+    [Fact]
     public void CarroParaAtrasDoBloqueioEDoOnibusDoJogadorESegueDepois()
     {
         Abre(0);
