@@ -96,9 +96,8 @@ namespace UnityEngine
                     if (a == b || a.go == b.go) continue;
                     if (b.isTrigger && agora.Contains((b, a))) continue;
                     // Only a pair in which one has a Rigidbody (on itself or a parent) gets the messages
-                    var ra = a.attachedRigidbody;
-                    if (ra == null && b.attachedRigidbody == null) continue;
-                    if (ra != null && ra == b.attachedRigidbody) continue;
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if (ra == null ? rb == null : ra == rb) continue;
                     if (Tocam(a, b)) agora.Add((a, b));
                 }
             }

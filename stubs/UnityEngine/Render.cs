@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.Rendering): plain rendering types. Nothing
-// is drawn; the values the scripts set are kept so that they can be read back.
+// is drawn; the values the scripts read back are kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,11 +53,10 @@ namespace UnityEngine
     }
 
 
-    /// <summary>Colours, textures, floats and keywords by property name.</summary>
+    /// <summary>Floats and keywords by property name; colours and textures are taken and not kept
+    /// (nothing reads them back).</summary>
     public class Material : Object
     {
-        Dictionary<string, Color> cores = new Dictionary<string, Color>();
-        Dictionary<string, Texture> texturas = new Dictionary<string, Texture>();
         Dictionary<string, float> numeros = new Dictionary<string, float>();
         HashSet<string> palavras = new HashSet<string>();
         public Shader shader;
@@ -72,8 +71,6 @@ namespace UnityEngine
 
         void CopiaDe(Material s)
         {
-            cores = new Dictionary<string, Color>(s.cores);
-            texturas = new Dictionary<string, Texture>(s.texturas);
             numeros = new Dictionary<string, float>(s.numeros);
             palavras = new HashSet<string>(s.palavras);
         }
@@ -85,8 +82,8 @@ namespace UnityEngine
             return m;
         }
 
-        public void SetColor(string name, Color value) => cores[name] = value;
-        public void SetTexture(string name, Texture value) => texturas[name] = value;
+        public void SetColor(string name, Color value) { }
+        public void SetTexture(string name, Texture value) { }
         public void SetFloat(string name, float value) => numeros[name] = value;
         public float GetFloat(string name) => numeros.TryGetValue(name, out var f) ? f : 0f;
         public void EnableKeyword(string keyword) => palavras.Add(keyword);
@@ -277,12 +274,12 @@ namespace UnityEngine
         public ParticleSystemSimulationSpace simulationSpace = ParticleSystemSimulationSpace.Local;
         public int maxParticles = 1000;
         [NonSerialized] internal readonly List<Particle> particulas = new List<Particle>();
-        [NonSerialized] bool tocando = true, pausado;
+        [NonSerialized] bool pausado;
 
-        public bool isPlaying => tocando && !pausado;
+        public bool isPlaying => !pausado;
         public bool isPaused => pausado;
 
-        public void Play() { tocando = true; pausado = false; }
+        public void Play() { pausado = false; }
         public void Pause() { pausado = true; }
 
         public void Emit(int count)
