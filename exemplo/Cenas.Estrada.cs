@@ -12,5 +12,6 @@ public static partial class Cenas
         demo.guardrailMaterial = new Material(Shader.Find("Standard")) { name = "Guardrail" };
         demo.guardrailMesh = new Mesh { name = "Guardrail" };
         demo.followRoadDemo = new GameObject("FollowRoadDemo").AddComponent<FollowRoad>();
+        demo.followRoadDemo.speed = 25f;
     }
 }

@@ -86,8 +86,11 @@ public static partial class Cenas
         sorteio.objPraAtivar = EngineHost.Filho(parado, "VagoesParados");
         sorteio.objPraAtivar.AddComponent<MeshRenderer>();
 
-        var terminal = new GameObject("TerminalOnibus");
-        terminal.transform.position = new Vector3(-40, 0, 50);
+        // The bus terminal's spawn marker stands inside the bus station, 10 m past its entrance.
+        var rodoviaria = new GameObject("Rodoviaria");
+        rodoviaria.transform.position = new Vector3(-40, 0, 40);
+        var terminal = EngineHost.Filho(rodoviaria, "TerminalOnibus");
+        terminal.transform.localPosition = new Vector3(0, 0, 10);
         terminal.AddComponent<MeshRenderer>();
         terminal.AddComponent<CYVEVIASpawnBusAUTOMATICO>().carrosPraSpawn = onibusAI;
     }

@@ -11,7 +11,7 @@ public class CYVEVIASpawnBusAUTOMATICO : MonoBehaviour
 
     public void SpawnAgora()
     {
-        var busGo = Instantiate(carrosPraSpawn, transform.localPosition, transform.rotation);
+        var busGo = Instantiate(carrosPraSpawn, transform.position, transform.rotation);
     }
 
     private void OnTriggerEnter(Collider carroQueEntrou)
@@ -24,14 +24,14 @@ public class CYVEVIASpawnBusAUTOMATICO : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns first, then waits waitTime seconds; the coroutine holds no loop, so it produces one
+    /// Waits waitTime seconds, then spawns; the coroutine holds no loop, so it produces one
     /// spawn per start.
     /// </summary>
     IEnumerator SpawnAutomatico(float waitTime)
     {
-        SpawnAgora();
-
         yield return new WaitForSeconds(waitTime);
+
+        SpawnAgora();
     }
 
     void Start()

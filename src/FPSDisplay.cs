@@ -24,6 +24,7 @@ public class FPSDisplay : MonoBehaviour
 	string txtProfiler = string.Empty;
 	string txtDistPercorrida = string.Empty;
 	string txtDistPercorridaTotal = string.Empty;
+	string txtCatracados = string.Empty;
 	string txtCarregandoTiles = string.Empty;
 	string textoTilesCarregados = string.Empty;
 
@@ -60,12 +61,14 @@ public class FPSDisplay : MonoBehaviour
 		msec = (int)(deltaTime * 1000.0f);
 		fps = (int)(1.0f / deltaTime);
 
-		// Speed and distance texts stay empty until jaAchouCtrlBus is set by other code.
+		// Speed, distance and turnstile texts stay empty until jaAchouCtrlBus is set by other code.
 		if (jaAchouCtrlBus)
 		{
 			txtVel = ((int)ctrlBus.speedkmh) + " km/h" + " - ";
 			txtDistPercorrida = ((int)ctrlBus.distPercorrida).ToString();
 			txtDistPercorridaTotal = ((int)ctrlBus.distPercorridaTotal).ToString();
+			txtCatracados = "\nCatracados agora: " + ctrlBus.qtdeCatracadosSessao + " - Neste carro: " + ctrlBus.qtdeCatracadosEsteBusTotal +
+				" - Total: " + ctrlBus.qtdeCatracadosGeral;
 		}
 
 		#region Floating origin
@@ -89,8 +92,7 @@ public class FPSDisplay : MonoBehaviour
 			}
 		}
 
-		// ctrlBus must be assigned by now, whatever jaAchouCtrlBus says. GC is shown in MB:
-		// 52428800 bytes gives 51200 KB, then 50.
+		// GC is shown in MB: 52428800 bytes gives 51200 KB, then 50.
 		textoTemp = StringOperationUtil.OptimizedStringOperation.i +
 			msec + "ms " + fps + "fps - " +
 			"GC: " + ((int)(System.GC.GetTotalMemory(false) / 1024f) / 1024f) +
@@ -99,8 +101,7 @@ public class FPSDisplay : MonoBehaviour
 			txtVel +
 			"DO: " + distanciaDaOrigem +
 			 " - DP: " + txtDistPercorrida + "m - DPT: " + txtDistPercorridaTotal + "m " +
-			"\nCatracados agora: " + ctrlBus.qtdeCatracadosSessao + " - Neste carro: " + ctrlBus.qtdeCatracadosEsteBusTotal +
-			" - Total: " + ctrlBus.qtdeCatracadosGeral + txtCarregandoTiles;
+			txtCatracados + txtCarregandoTiles;
 		texto.text = textoTemp;
 	}
 }

@@ -32,7 +32,7 @@ public class FollowRoad : MonoBehaviour
             transform.position = currentRoad.GetBezierPointPosition(currentValue);
 
             //Determine the next value that gets us closest to our desired speed
-            currentValue = GetNextValue(speed / Time.deltaTime, currentValue, currentRoad);
+            currentValue = GetNextValue(speed * Time.deltaTime, currentValue, currentRoad);
             
             //If we get to the end of this curve, start following a joined curve if possible
             if (currentValue > 1)

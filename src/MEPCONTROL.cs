@@ -113,6 +113,7 @@ public class MEPCONTROL : MonoBehaviour
 
     public static TipoDataHoraClima tipoAmbiente = TipoDataHoraClima.SimplesStaticSkybox;
     private Color corLampadaSol;
+    private float intensidadeLampadaSol;
 
     // tipo de anti aliasing
     public static int tipoAntiAliasing;
@@ -158,6 +159,7 @@ public class MEPCONTROL : MonoBehaviour
         {
             // The try block covers lampadaSol being unassigned, so Start still continues.
             this.corLampadaSol = this.lampadaSol.color;
+            this.intensidadeLampadaSol = this.lampadaSol.intensity;
         }
         catch { }
 
@@ -290,9 +292,10 @@ public class MEPCONTROL : MonoBehaviour
             }
             else
             {
-                // The colour saved in Start is restored here, undoing the night recolouring when
-                // switching back to day.
+                // The colour and intensity saved in Start are restored here, undoing the night
+                // recolouring and dimming when switching back to day.
                 this.lampadaSol.color = this.corLampadaSol;
+                this.lampadaSol.intensity = this.intensidadeLampadaSol;
 
                 // Shadows are reapplied from the setting because the night branch forces them off.
                 AplicaSombras();

@@ -267,9 +267,9 @@ public class PedsCYVEVIASegueWayPointCiclista : MonoBehaviour
     {
         try
         {
-            // Skips rotation when almost on the waypoint, because LookRotation of a near-zero
-            // vector gives no usable direction.
-            if (Vector3.Distance(waypoint.position, this.transform.position) > 0.01f)
+            // Skips rotation when podeRotacionar is off, or when almost on the waypoint, because
+            // LookRotation of a near-zero vector gives no usable direction.
+            if (podeRotacionar && Vector3.Distance(waypoint.position, this.transform.position) > 0.01f)
             {
                 Quaternion lookTarget = Quaternion.LookRotation(waypoint.position - this.transform.position);
                 // Slerp by deltaTime times 10 eases the turn over several frames instead of

@@ -161,6 +161,13 @@ public class PedsCYVEVIASegueWayPointSoPedestre : MonoBehaviour
 
         direcaoPraRotacionar = Vector3.zero;
     }
+    /// <summary>
+    /// Destroi junto o alvo substituto criado no Awake.
+    /// </summary>
+    void OnDestroy()
+    {
+        Destroy(objWaypointSubstituto);
+    }
     #endregion
 
     #region VOID DE RENDERER PRA DESATIVAR ANIMATOR OFFSCREEN    
@@ -384,7 +391,7 @@ public class PedsCYVEVIASegueWayPointSoPedestre : MonoBehaviour
 
                     anim.SetFloat(idAnimAnda, 1);
                 }
-                RotacionaPedAgora();
+                if (podeRotacionar) RotacionaPedAgora();
                 break;
             default:
                 break;

@@ -194,9 +194,9 @@ public class WaiPointPeds : MonoBehaviour
                     // The cast to int truncates, so a factor that brings the interval below 1
                     // gives 0, and InvokeRepeating rejects a zero repeat rate.
                     intervaloPraSpawn = (int)(MEPAI_Traffic_System_Controller.intervaloPraSpawnFator * intervaloPraSpawn);
-                    // Starts right away with no delay, so together with the check above a ped near
-                    // the player can spawn twice at start.
-                    InvokeRepeating("SpawnAgora", 0, intervaloPraSpawn);
+                    // The first timed spawn waits one interval; the possible spawn just above covers
+                    // the start.
+                    InvokeRepeating("SpawnAgora", intervaloPraSpawn, intervaloPraSpawn);
 
                 }
             }

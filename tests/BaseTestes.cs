@@ -71,7 +71,7 @@ public class BaseTestes : Base
     public void LowPassFloatAplicaDeltaTime()
     {
         Abre(1);
-        // (output + s * (input - output)) * deltaTime, with a frame of 0.02 s.
-        Assert.Equal((2f + 0.5f * (10f - 2f)) * 0.02f, CyveviaUtils.LowPassFloat(10f, 2f, 0.5f), 5);
+        // Only the step is scaled: output + s * (input - output) * deltaTime, with a frame of 0.02 s.
+        Assert.Equal(2.08f, CyveviaUtils.LowPassFloat(10f, 2f, 0.5f), 5);
     }
 }

@@ -34,7 +34,11 @@ public class EstradaTestes : Base
         EngineHost.Roda(1);
         Assert.InRange(seguidor.position.x, 24f, 26.5f);
         Assert.Equal(0f, seguidor.position.z);
-        EngineHost.Roda(2);
+        // Half the frame time: still 25 m a second.
+        EngineHost.PassoFrame = 0.01f;
+        EngineHost.Roda(0.4f);
+        Assert.InRange(seguidor.position.x, 34f, 36.5f);
+        EngineHost.Roda(1.6f);
         Assert.True(seguidor.position.z > 10f);
         EngineHost.Roda(7);
         Perto(new Vector3(160, 5, 100), seguidor.position, 0.6f);

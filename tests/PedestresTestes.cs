@@ -67,7 +67,18 @@ public class PedestresTestes : Base
         EngineHost.Roda(6.5f);
         Assert.False(ped.gameObject.activeSelf);
         Assert.Equal(NaRua().Count, T.currentPeds);
+
+        // One told to die at the end takes its walk target ("w") with it.
+        ped = Sai<PedsCYVEVIASegueWayPointSoPedestre>(Em("S2"), "S3");
+        ped.matarEmVezDeDevolverProPool = true;
+        T.maxPeds = T.currentPeds;
+        int alvos = Alvos();
+        EngineHost.Roda(5);
+        Assert.False(ped);
+        Assert.Equal(alvos - 1, Alvos());
     }
+
+    static int Alvos() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "w");
 
     [Fact]
     public void CiclistaPedalaAteOFimComAsRodasGirando()

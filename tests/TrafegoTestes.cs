@@ -44,7 +44,8 @@ public class TrafegoTestes : Base
             EngineHost.Frame();
             Assert.InRange(T.currentCars, 0, 6);
             maior = Mathf.Max(maior, T.currentCars);
-            foreach (var ai in AIs.Where(vistos.Add))
+            // The terminal's second bus comes at its own spot, out of the ring.
+            foreach (var ai in AIs.Where(a => a.name != "OnibusAI(Clone)").Where(vistos.Add))
             {
                 Assert.InRange(Vector3.Distance(ai.transform.position, camera), 60f, 250f);
                 novos++;
@@ -198,6 +199,19 @@ public class TrafegoTestes : Base
         EngineHost.Pressiona(KeyCode.LeftShift);
         EngineHost.Tecla(KeyCode.Alpha8);
         Assert.Equal(0, T.maxCars);
+    }
+
+    [Fact]
+    public void TerminalSoltaUmOnibusNaHoraEOutroTresSegundosDepois()
+    {
+        Abre(0);
+        Vector3 terminal = Em("TerminalOnibus");
+        Vector3[] DoTerminal() => AIs.Where(a => a.name == "OnibusAI(Clone)").Select(a => a.transform.position).ToArray();
+        Assert.Equal(new[] { terminal }, DoTerminal());
+        EngineHost.Roda(2.9f);
+        Assert.Single(DoTerminal());
+        EngineHost.Roda(0.2f);
+        Assert.Equal(new[] { terminal, terminal }, DoTerminal());
     }
 
     [Fact]
