@@ -299,7 +299,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
         if (onibusLigado)                       // liga
         {
             TocaSom(ASsomLigandoEletrica);
-            if (scriptCarroTipo == tipoCarro.EVP5)
+            if (scriptCarroTipo == tipoControleCarro.EVP5)
             {
                 LigaDesligaMotorEVP5();
             }
@@ -309,7 +309,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
             // When switching off, the sounds play first, then lights and air conditioning are cut,
             // so nothing stays lit on a dead bus.
             TocaSom(ASsomDesligandoEletrica);
-            if (scriptCarroTipo == tipoCarro.EVP5)
+            if (scriptCarroTipo == tipoControleCarro.EVP5)
             {
                 LigaDesligaMotorEVP5();
             }
@@ -399,7 +399,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
     /// </summary>
     void LigaDesligaMotorEVP5()
     {
-        if (scriptCarroTipo == tipoCarro.EVP5)
+        if (scriptCarroTipo == tipoControleCarro.EVP5)
         {
             if (onibusLigado)
             {

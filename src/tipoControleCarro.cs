@@ -1,8 +1,5 @@
-global using tipoCarro = tipoControleCarro;
-
 /// <summary>
-/// Which vehicle physics package drives the bus. The older scripts call it tipoCarro, an alias
-/// for this same enum.
+/// Which vehicle physics package drives the bus.
 /// </summary>
 public enum tipoControleCarro
 {
