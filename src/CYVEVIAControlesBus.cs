@@ -349,8 +349,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
                 if (ehCambioManual)
                 {
                     scriptDirigivelVP.gearbox.type = VehiclePhysics.Gearbox.Type.Manual;
-                    bool ehEmb = MEPCONTROL.usarEmbreagem;
-                    if (ehEmb)
+                    if (MEPCONTROL.usarEmbreagem)
                         scriptDirigivelVP.clutch.type = VehiclePhysics.Engine.ClutchType.DiskFriction;
                     else
                         scriptDirigivelVP.clutch.type = VehiclePhysics.Engine.ClutchType.TorqueConverter;
@@ -469,35 +468,35 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
 
         // Unity's implicit bool check skips wheel colliders that are unassigned or destroyed. Each
         // stored value is the collider's suspension distance at spawn.
-        if ((wcL1))
+        if (wcL1)
         {
             wcl1y = wcL1.suspensionDistance;
         }
-        if ((wcL2))
+        if (wcL2)
         {
             wcl2y = wcL2.suspensionDistance;
         }
-        if ((wcL3))
+        if (wcL3)
         {
             wcl3y = wcL3.suspensionDistance;
         }
-        if ((wcL4))
+        if (wcL4)
         {
             wcl4y = wcL4.suspensionDistance;
         }
-        if ((wcR1))
+        if (wcR1)
         {
             wcr1y = wcR1.suspensionDistance;
         }
-        if ((wcR2))
+        if (wcR2)
         {
             wcr2y = wcR2.suspensionDistance;
         }
-        if ((wcR3))
+        if (wcR3)
         {
             wcr3y = wcR3.suspensionDistance;
         }
-        if ((wcR4))
+        if (wcR4)
         {
             wcr4y = wcR4.suspensionDistance;
         }
@@ -554,11 +553,11 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
 
         // A missing key reads as 1, so on first spawn each flag starts true. Keys are scoped by
         // the GameObject's name, so buses with the same name share saved state.
-        janelasAWBKabertas = (PlayerPrefs.GetInt(gameObject.name + "_AWBKopen", 1) == 1) ? true : false;
-        janelasAWFRabertas = (PlayerPrefs.GetInt(gameObject.name + "_AWFRopen", 1) == 1) ? true : false;
-        janelasAWDabertas = (PlayerPrefs.GetInt(gameObject.name + "_AWDopen", 1) == 1) ? true : false;
-        tampaoAEM1aberto = (PlayerPrefs.GetInt(gameObject.name + "_AEM1open", 1) == 1) ? true : false;
-        parasolAtivadoASU = (PlayerPrefs.GetInt(gameObject.name + "_ASUopen", 1) == 1) ? true : false;
+        janelasAWBKabertas = (PlayerPrefs.GetInt(gameObject.name + "_AWBKopen", 1) == 1);
+        janelasAWFRabertas = (PlayerPrefs.GetInt(gameObject.name + "_AWFRopen", 1) == 1);
+        janelasAWDabertas = (PlayerPrefs.GetInt(gameObject.name + "_AWDopen", 1) == 1);
+        tampaoAEM1aberto = (PlayerPrefs.GetInt(gameObject.name + "_AEM1open", 1) == 1);
+        parasolAtivadoASU = (PlayerPrefs.GetInt(gameObject.name + "_ASUopen", 1) == 1);
 
         // The Clicou calls run right after the flags are loaded, so the animated parts are driven
         // from the restored values.

@@ -11,7 +11,7 @@ public class CYVEVIASpawnBusAUTOMATICO : MonoBehaviour
 
     public void SpawnAgora()
     {
-        var busGo = Instantiate(carrosPraSpawn, transform.position, transform.rotation);
+        Instantiate(carrosPraSpawn, transform.position, transform.rotation);
     }
 
     private void OnTriggerEnter(Collider carroQueEntrou)

@@ -95,11 +95,10 @@ public class CyveviaTremTrailer : MonoBehaviour
             transform.position = Vector3.MoveTowards(transform.position, vagaoDaFrente.position, Time.deltaTime * scriptDoVagaoDaFrente.currentSpeed);
         }
 
-        float distanciaDoPlayerEIsso2 = Vector3.Distance(transform.position, MEPCONTROL.transformCamera.position);
-        // Lights and sound are switched on only within 100 units of the camera.
-        if (distanciaDoPlayerEIsso2 <= 100) { animarLuzesAIs = true; } else { animarLuzesAIs = false; }
-
         float distanciaDoPlayerEIsso = Vector3.Distance(transform.position, MEPCONTROL.transformCamera.position);
+        // Lights and sound are switched on only within 100 units of the camera.
+        if (distanciaDoPlayerEIsso <= 100) { animarLuzesAIs = true; } else { animarLuzesAIs = false; }
+
 
         if (distanciaDoPlayerEIsso <= MEPAI_Traffic_System_Controller.distanciaMaximaPraAnimarAI)
         {
@@ -126,7 +125,7 @@ public class CyveviaTremTrailer : MonoBehaviour
         if (animarLuzesAIs)
         {
             //LUZES
-            try { objLuzFarol.SetActive((MEPCONTROL.EhNoite || MEPCONTROL.TahChovendo) ? true : false); } catch { }
+            try { objLuzFarol.SetActive(MEPCONTROL.EhNoite || MEPCONTROL.TahChovendo); } catch { }
             try { objLuzFreio.SetActive(ativaLuzFreio); } catch { }
             try { objLuzSetaD.SetActive(ativaLuzSetaD_blink); } catch { }
             try { objLuzSetaE.SetActive(ativaLuzSetaE_blink); } catch { }

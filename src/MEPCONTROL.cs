@@ -180,7 +180,7 @@ public class MEPCONTROL : MonoBehaviour
         InvokeRepeating("RodaLimpeza2", 59, 29);
 
         // This keeps mobile screens awake during play without touch.
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;               // stop the screen from dimming without touch
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;               // stop the screen from dimming without touch
 
         //
         // Weather Enviro
@@ -772,7 +772,7 @@ public class MEPCONTROL : MonoBehaviour
             try
             {
                 // AddComponent runs on every call, so this method must run only once per camera.
-                XFrameEffect.XFrameManager xf = ((Component)GetComponent<Camera>()).gameObject.AddComponent<XFrameEffect.XFrameManager>();
+                XFrameEffect.XFrameManager xf = GetComponent<Camera>().gameObject.AddComponent<XFrameEffect.XFrameManager>();
 
                 xf.method = XFrameEffect.XFRAME_DOWNSAMPLING_METHOD.AdaptativeDownsampling;
 

@@ -240,7 +240,7 @@ public class PedsCYVEVIASegueWayPointSoPedestre : MonoBehaviour
                         {
                             // Range(0,15) goes above 10 about one time in three, so the alternate
                             // path is taken roughly a third of the time when it exists.
-                            aplicaAltPoint = 10f < UnityEngine.Random.Range(0f, 15f) ? true : false;
+                            aplicaAltPoint = 10f < UnityEngine.Random.Range(0f, 15f);
                         }
 
                         if (aplicaAltPoint)

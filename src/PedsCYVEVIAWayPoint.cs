@@ -43,10 +43,7 @@ public class PedsCYVEVIAWayPoint : MonoBehaviour
         //Só pra gente poder ter uma linha de partida multipla que evita a necessidade de grid enorme.
         if (ehFinal && !nextWayPoint)
         {
-            // OverlapSphere returns a new array, so the two-element array here is replaced and its
-            // size does not limit the number of results.
-            Collider[] results = new Collider[2];
-            results = Physics.OverlapSphere(this.transform.position, 0.3f);
+            Collider[] results = Physics.OverlapSphere(this.transform.position, 0.3f);
             for (int i = 0; i < results.Length; i++)
             {
                 if (!nextWayPoint)
@@ -72,8 +69,7 @@ public class PedsCYVEVIAWayPoint : MonoBehaviour
     {       
         if (ehInicio)
         {
-            Collider[] results = new Collider[2];
-            results = Physics.OverlapSphere(this.transform.position, 0.3f);
+            Collider[] results = Physics.OverlapSphere(this.transform.position, 0.3f);
             for (int i = 0; i < results.Length; i++)
             {
                 // Unlike the other loop this is not in try, so an overlapping collider without
@@ -137,7 +133,7 @@ public class PedsCYVEVIAWayPoint : MonoBehaviour
 
                         if (altWayPoint)
                         {
-                            aplicaAltPoint = 10f < UnityEngine.Random.Range(0f, 15f) ? true : false;
+                            aplicaAltPoint = 10f < UnityEngine.Random.Range(0f, 15f);
                         }
 
                         if (aplicaAltPoint)

@@ -117,10 +117,7 @@ public class WaiPointCYVEVIA : MonoBehaviour
         //Só pra gente poder ter uma linha de partida multipla que evita a necessidade de grid enorme.
         if (ehFinal && !nextWayPoint)
         {
-            Collider[] results = new Collider[4];
-            // OverlapSphere returns a new array, so the preallocated size does not limit how many
-            // waypoints are checked.
-            results = Physics.OverlapSphere(this.transform.position, distanciaPraLigarUmNoOutro);
+            Collider[] results = Physics.OverlapSphere(this.transform.position, distanciaPraLigarUmNoOutro);
             for (int i = 0; i < results.Length; i++)
             {
                 if (!nextWayPoint)
@@ -147,8 +144,7 @@ public class WaiPointCYVEVIA : MonoBehaviour
     {
         if (ehInicio && nextWayPoint)
         {
-            Collider[] results = new Collider[4];
-            results = Physics.OverlapSphere(this.transform.position, distanciaPraLigarUmNoOutro);
+            Collider[] results = Physics.OverlapSphere(this.transform.position, distanciaPraLigarUmNoOutro);
             for (int i = 0; i < results.Length; i++)
             {
                 try
@@ -175,7 +171,7 @@ public class WaiPointCYVEVIA : MonoBehaviour
     /// </summary>
     private void CriaColliders()
     {
-        SphereCollider myGoSphericalCollider = this.gameObject.AddComponent<SphereCollider>() as SphereCollider;
+        SphereCollider myGoSphericalCollider = this.gameObject.AddComponent<SphereCollider>();
         // The trigger radius of 1.5 matches the wire sphere drawn in OnDrawGizmos.
         myGoSphericalCollider.radius = 1.5f; //Ou qualquer valor sacou.
 
@@ -314,7 +310,7 @@ public class WaiPointCYVEVIA : MonoBehaviour
 
                             if (altWayPoint)
                             {
-                                aplicaAltPoint = 10f < UnityEngine.Random.Range(0f, 15f) ? true : false;
+                                aplicaAltPoint = 10f < UnityEngine.Random.Range(0f, 15f);
                             }
 
 

@@ -55,7 +55,7 @@ public class WaiPointPeds : MonoBehaviour
     {
         // chanceDePular is a percent; spawners pick 10 to 60 in Awake, and with 20 one spawn tick
         // in five is skipped.
-        bool pulaPraSpawn = UnityEngine.Random.Range(0, 100) < chanceDePular ? true : false;
+        bool pulaPraSpawn = UnityEngine.Random.Range(0, 100) < chanceDePular;
 
         if (!pulaPraSpawn)
         {
@@ -93,10 +93,7 @@ public class WaiPointPeds : MonoBehaviour
         //Só pra gente poder ter uma linha de partida multipla que evita a necessidade de grid enorme.
         if (ehFinal && !nextWayPoint)
         {
-            Collider[] results = new Collider[2];
-            // OverlapSphere returns a new array, so the preallocated size of two does not cap the
-            // results.
-            results = Physics.OverlapSphere(this.transform.position, 1);
+            Collider[] results = Physics.OverlapSphere(this.transform.position, 1);
             for (int i = 0; i < results.Length; i++)
             {
                 if (!nextWayPoint)
@@ -121,8 +118,7 @@ public class WaiPointPeds : MonoBehaviour
     {
         if (ehInicio && nextWayPoint)
         {
-            Collider[] results = new Collider[2];
-            results = Physics.OverlapSphere(this.transform.position, 1);
+            Collider[] results = Physics.OverlapSphere(this.transform.position, 1);
             for (int i = 0; i < results.Length; i++)
             {
                 try
@@ -149,7 +145,7 @@ public class WaiPointPeds : MonoBehaviour
     /// </summary>
     private void CriaColliders()
     {
-        SphereCollider myGoSphericalCollider = this.gameObject.AddComponent<SphereCollider>() as SphereCollider;
+        SphereCollider myGoSphericalCollider = this.gameObject.AddComponent<SphereCollider>();
         myGoSphericalCollider.radius = 1.5f; //Ou qualquer valor sacou.
 
         //Aplica que ele será um trigger.
