@@ -440,11 +440,11 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
         }
         // Mirror draw distance is a fraction of the saved view distance. With the default 300 it
         // is 210, or 150 when mirror optimisation is on.
-        float acuracia	= PlayerPrefs.GetFloat("distanciaVisivel", 300);
-        float diminuicao = acuracia * 0.7f;
+        float distanciaVisivel	= PlayerPrefs.GetFloat("distanciaVisivel", 300);
+        float diminuicao = distanciaVisivel * 0.7f;
         if (MEPCONTROL.otimizarEspelhos)
         {
-            diminuicao = acuracia * 0.5f;
+            diminuicao = distanciaVisivel * 0.5f;
         }
         // Only the left and right mirrors get the shorter far plane; the middle mirror keeps its
         // own.
@@ -694,7 +694,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
     /// </summary>
     void AtualizaVariaveisDosObjetos()
     {
-        // Transfoprms
+        // Transforms
         try
         {
             transformVolante                = pecaVolante.transform;
@@ -1041,7 +1041,7 @@ public partial class CYVEVIAControlesBus : MonoBehaviour
         {
         }
 
-        // F1 - Transfoprms
+        // F1 - Transforms
         try
         {
             // The F1 set repeats the main dashboard caches for the F1 copy of the instruments.

@@ -22,16 +22,16 @@ public class CyveviaUtils : MonoBehaviour
         // blending from an old value.
         if (init == true) { intermediateValueBuf = targetValue; }
 
-        Vector3 copyInputInVector = new Vector3();
+        Vector3 filteredValue = new Vector3();
         // Each axis blends target and previous output, e.g. factor 0.2, buffer 0, target 10 gives
         // 2. Factor 1 follows the target; factor 0 holds the buffer.
-        copyInputInVector.x = (targetValue.x * factor) + ((intermediateValueBuf.x) * (1.0f - factor));
-        copyInputInVector.y = (targetValue.y * factor) + ((intermediateValueBuf.y) * (1.0f - factor));
-        copyInputInVector.z = (targetValue.z * factor) + ((intermediateValueBuf.z) * (1.0f - factor));
+        filteredValue.x = (targetValue.x * factor) + ((intermediateValueBuf.x) * (1.0f - factor));
+        filteredValue.y = (targetValue.y * factor) + ((intermediateValueBuf.y) * (1.0f - factor));
+        filteredValue.z = (targetValue.z * factor) + ((intermediateValueBuf.z) * (1.0f - factor));
 
         // Update buffers only once for this cycle
-        intermediateValueBuf = copyInputInVector;
+        intermediateValueBuf = filteredValue;
 
-        return copyInputInVector;
+        return filteredValue;
     }
 }

@@ -169,8 +169,8 @@ public class FloatingOrigin : MonoBehaviour
 		}
 		else
 		{
-			UnityEngine.Object[] objects2 = UnityEngine.Object.FindObjectsOfType(typeof(Transform));
-			foreach (UnityEngine.Object t in objects2)
+			UnityEngine.Object[] transforms = UnityEngine.Object.FindObjectsOfType(typeof(Transform));
+			foreach (UnityEngine.Object t in transforms)
 			{
 				Transform transformObject = t as Transform;
 				if (transformObject.parent == null)
@@ -180,10 +180,10 @@ public class FloatingOrigin : MonoBehaviour
 			}
 		}
 
-		UnityEngine.Object[] objs1 = UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem));
-		foreach (UnityEngine.Object t2 in objs1)
+		UnityEngine.Object[] particleSystems = UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem));
+		foreach (UnityEngine.Object p in particleSystems)
 		{
-			ParticleSystem partSystem = t2 as ParticleSystem;
+			ParticleSystem partSystem = p as ParticleSystem;
 			// Local-space particles already move with their system; only world-space ones need
 			// shifting.
 			if (partSystem.simulationSpace != ParticleSystemSimulationSpace.World)

@@ -489,9 +489,9 @@ public class MEPCONTROL : MonoBehaviour
         // Mods live under persistentDataPath/mod/<numero>/, and modmepbus.ini in that folder is
         // the entry file.
         string caminho = Application.persistentDataPath + "/mod/" + numero + "/";
-        string caminhoDoAquivoInicial = caminho + "modmepbus.ini";
+        string caminhoDoArquivoInicial = caminho + "modmepbus.ini";
 
-        StartCoroutine(GetComponent<CarregaBusao>().CarregaBusaoAgora(caminhoDoAquivoInicial, caminho, this.entryPoint));
+        StartCoroutine(GetComponent<CarregaBusao>().CarregaBusaoAgora(caminhoDoArquivoInicial, caminho, this.entryPoint));
     }
 
     #region otimizacao_mobile
@@ -802,12 +802,12 @@ public class MEPCONTROL : MonoBehaviour
     public static void DestroiLampadasFakes()
     {
         // Objects are found by tag at call time, so only lamps already loaded are destroyed.
-        GameObject[] up = GameObject.FindGameObjectsWithTag(strNightlights);
-        foreach (GameObject token in up)
+        GameObject[] lampadas = GameObject.FindGameObjectsWithTag(strNightlights);
+        foreach (GameObject lampada in lampadas)
         {
             try
             {
-                Destroy(token);
+                Destroy(lampada);
             }
             catch { }
         }
@@ -815,12 +815,12 @@ public class MEPCONTROL : MonoBehaviour
 
     public static void DestroiLampadasReais()
     {
-        GameObject[] up = GameObject.FindGameObjectsWithTag(strNightlightsRealLights);
-        foreach (GameObject token in up)
+        GameObject[] lampadas = GameObject.FindGameObjectsWithTag(strNightlightsRealLights);
+        foreach (GameObject lampada in lampadas)
         {
             try
             {
-                Destroy(token);
+                Destroy(lampada);
             }
             catch { }
         }
