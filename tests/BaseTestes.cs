@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 2's jobs: the extra options screen, DoNotDestroy and CyveviaUtils.</summary>
+/// <summary>The extra options screen, DoNotDestroy and CyveviaUtils.</summary>
 public class BaseTestes : Base
 {
     [Fact]

@@ -2,7 +2,7 @@ using RoadMaker;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7's jobs: the road demo (RuntimeDemo, FollowRoad) and the RoadMaker stand-in.</summary>
+/// <summary>The road demo (RuntimeDemo, FollowRoad) and the RoadMaker stand-in.</summary>
 public class EstradaTestes : Base
 {
     static void Perto(Vector3 esperado, Vector3 visto, float erro = 0.01f) => Assert.True(Vector3.Distance(esperado, visto) < erro, $"{esperado} != {visto}");

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>Issue 4's jobs: MEPCONTROL on the map, the texts, tiles, mods and scene changes.</summary>
+/// <summary>MEPCONTROL on the map, the texts, tiles, mods and scene changes.</summary>
 public class MundoTestes : Base
 {
     readonly int maxCars = MEPAI_Traffic_System_Controller.maxCars, maxPeds = MEPAI_Traffic_System_Controller.maxPeds;

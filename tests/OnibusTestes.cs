@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 3's jobs: the player's bus and what it drives, FPSDisplay and the floating origin.</summary>
+/// <summary>The player's bus and what it drives, FPSDisplay and the floating origin.</summary>
 public class OnibusTestes : Base
 {
     static CYVEVIAControlesBus Bus => Acha<CYVEVIAControlesBus>("Onibus");

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using T = MEPAI_Traffic_System_Controller;
 
-/// <summary>Issue 6's jobs: the ped and cyclist pools, their spawners and waypoints, the walking AI.</summary>
+/// <summary>The ped and cyclist pools, their spawners and waypoints, the walking AI.</summary>
 public class PedestresTestes : Base
 {
     public PedestresTestes()

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using T = MEPAI_Traffic_System_Controller;
 
-/// <summary>Issue 5's jobs: road traffic, its spawners, the AI vehicle and the trains.</summary>
+/// <summary>Road traffic, its spawners, the AI vehicle and the trains.</summary>
 public class TrafegoTestes : Base
 {
     public TrafegoTestes()
